@@ -1,0 +1,7 @@
+/*
+ * Declares an empty subclass that inherits everything from SpriteBaseMirror.
+ */
+using UnityEngine;
+
+public class PackedSpriteMirror : SpriteBaseMirror {
+}
