@@ -1,18 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// States of the scientist's body animation. Shock reuses Blink2.
-/// </summary>
-public enum AlienActions
-{
-    Respawn,
-    Idle,
-    Blink1,
-    Blink2,
-    Talk
-}
-
-/// <summary>
 /// Shop scientist. A single instance, set in Start, serves the static Speak and ShockScientist
 /// calls, which do nothing until it exists. Update steps the body animation every 0.0667 s
 /// according to actionType. Talk and Shock last a set number of steps and then fall back to Idle.

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+static partial class Scenes {
+
+	static void ShipScene() {
+	}
+}
