@@ -24,7 +24,7 @@ public static class Host {
 		}
 	}
 
-	// Loads a scene as the game's first one; each load prints "scene: NAME".
+	// Loads a scene as the game's first one and runs its first frame; each load prints "scene: NAME".
 	public static void Start(string scene) {
 		if (!registered) {
 			registered = true;
@@ -32,6 +32,7 @@ public static class Host {
 			Engine.SceneLoaded += name => Console.WriteLine("scene: " + name);
 		}
 		Application.LoadLevel(scene);
+		Engine.Frame();
 	}
 
 	// Runs one typed command and returns what it prints.

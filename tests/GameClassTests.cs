@@ -5,6 +5,12 @@ using Xunit;
 
 public class GameClassTests {
 
+	// Each test starts in a quiet scene, away from what the last one left running.
+	public GameClassTests() {
+		Time.timeScale = 1;
+		Host.Start("Credits");
+	}
+
 	static Color Shown(GameObject go) {
 		return go.GetComponent<Renderer>().material.GetColor("_Color");
 	}
@@ -19,8 +25,6 @@ public class GameClassTests {
 
 	[Fact]
 	public void FaderLoadsTheSceneNamedWhenItsFadeEndsAndOnlyOnce() {
-		Time.timeScale = 1;
-		Host.Start("Credits");
 		Host.Wait(1);
 		var loads = new List<string>();
 		System.Action<string> record = name => loads.Add(name);
