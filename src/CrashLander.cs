@@ -1763,7 +1763,7 @@ public class CrashLander : MonoBehaviour
 			grassM1 = 				smooth * 1.2f;
 			grassM2 = 				smooth * 1.2f + 0.2f;
 			
-			return ( 245.0f + (UnityEngine.Mathf.Sin (xPos / 1.5f) * 15.0f + 
+			return 245.0f + ((UnityEngine.Mathf.Sin (xPos / 1.5f) * 15.0f + 
 					UnityEngine.Mathf.Sin (xPos / 2.33f + UnityEngine.Mathf.Sin(xPos/2.13f) * 2f) * 30f + 
 					UnityEngine.Mathf.Sin (xPos / 9.50f) * 14.0f + 
 					UnityEngine.Mathf.Sin (xPos * 1.5f + UnityEngine.Mathf.Sin(xPos * 2.0f) ) * 3.0f) 

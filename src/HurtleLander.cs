@@ -378,7 +378,7 @@ public partial class HurtleLander : MonoBehaviour {
 				TotalScore.statCrewEnteringCrash = crewMembersLeft;
 			}
 		}
-		transform.Translate(Vector3.up * t * speed, Space.World);
+		transform.Translate(Vector3.up * t * speed, Space.Self);
 		
 		// Check colliders and if we've dodged any, or were close
 		wasCloseToObject = false;
