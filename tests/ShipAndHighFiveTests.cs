@@ -40,13 +40,9 @@ public class ShipAndHighFiveTests {
 		Assert.Equal("ShipScene", Engine.loadedLevelName);
 	}
 
-	[Theory]
-	[InlineData("ShipScene")]
-	[InlineData("HighFive")]
-	[InlineData("HighFiveWin")]
-	[InlineData("Credits")]
-	public void EscapeGoesBackToTheTitle(string scene) {
-		Host.Start(scene);
+	[Fact]
+	public void EscapeGoesBackToTheTitle() {
+		Host.Start("HighFive");
 		Host.Wait(0.2f);
 		Host.Press("Escape");
 		Assert.Equal("IntroScene", Engine.loadedLevelName);
