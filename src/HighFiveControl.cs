@@ -121,7 +121,7 @@ public class HighFiveControl : MonoBehaviour {
 					speech2.SetText("HIGH FIVE!\nHIGH FIVE!",2);
 				} else { // general banter
 					string text1;
-					switch(Random.Range(0,6)) {
+					switch(Random.Range(0,7)) {
 						case(0):
 							text1 = "YOU FIRST!";
 							break;
@@ -285,7 +285,7 @@ public class HighFiveControl : MonoBehaviour {
 				spaceIsDown = false;
 			}
 		}
-		else 
+		else if(failed || victory)
 		{
 			failTime += deltaTime;
 			infoText.gameObject.active = false;

@@ -143,15 +143,21 @@ public class ShipAndHighFiveTests {
 		Assert.True(TotalScore.statCompletedHighFive);
 	}
 
+	// The distance stays on screen through the hits that leave the hands alive, and the two seconds are counted from
+	// the last hit.
 	[Fact]
 	public void WreckedHandsThenAPressAfterTwoSecondsGoToTheShop() {
+		TotalScore.handCream = 3;
 		Host.Start("HighFive");
 		HighFiveControl control = Host.Find("HighFiveControl").GetComponent<HighFiveControl>();
-		Touch();
+		for (int i = 0; i < 4; i++) {
+			Touch();
+		}
 		Assert.False(control.failed);
-		Assert.Null(Host.Show().Find(line => line.StartsWith("Distance")));
+		Assert.NotNull(Host.Show().Find(line => line.StartsWith("Distance")));
 		Touch();
 		Assert.True(control.failed);
+		Host.Wait(1.4f);
 		Host.Press("Space");
 		Host.Wait(1.2f);
 		Assert.Equal("HighFive", Engine.loadedLevelName);
