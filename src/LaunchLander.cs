@@ -440,12 +440,13 @@ public class LaunchLander : MonoBehaviour
     else
     {
       spaceWasDown = spaceIsDown;
-      // A press starts a 2.2 second countdown during which further presses and releases are
-      // ignored; spaceIsDown is cleared once it drops below 2.
+      // A press boosts and starts a 2.2 second countdown during which further presses and releases
+      // are ignored; spaceIsDown is cleared once it drops below 2.
       if (spaceDelay <= 0f)
       {
         if (Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Space))
         {
+          spaceIsDown = true;
           spaceDelay = 2.2f;
         }
         if (Input.GetButtonUp("Fire1") || Input.GetKeyUp(KeyCode.Space))

@@ -150,15 +150,15 @@ public class LaunchTests {
 	}
 
 	[Fact]
-	public void WithoutTheHookSpaceNeitherGrabsNorBoosts() {
+	public void WithoutTheHookSpaceBoostsButDoesNotGrab() {
 		LaunchLander lander = Launch(0);
 		Keep(Field()[0]);
 		Place(lander, Field()[0].transform.position + new Vector3(0.5f, 0.5f, 0));
 		Host.Hold("Space");
-		Host.Wait(0.2f);
+		Host.Wait(0.1f);
 		Assert.Null(Hooked());
-		Assert.False(Host.Find("Flame").active);
-		Assert.True(new Vector2(lander.xI, lander.yI).magnitude < 2);
+		Assert.True(Host.Find("Flame").active);
+		Assert.True(new Vector2(lander.xI, lander.yI).magnitude > 4);
 	}
 
 	[Fact]
