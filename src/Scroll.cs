@@ -1,6 +1,6 @@
 /*
  * Scrolls the main texture by the object's horizontal movement, turned into texture units through
- * spriteWidth / textureSize and scaled by m. Auto mode also sets an offset from autoSpeed and
+ * spriteWidth / textureSize and scaled by m. Auto mode also moves the offset by autoSpeed and
  * shifts lastX.
  */
 using UnityEngine;
@@ -40,7 +40,8 @@ public class Scroll : MonoBehaviour {
 		}
 		
 		if (auto) {
-			renderer.material.SetTextureOffset("_MainTex", new Vector2(autoSpeed * Time.deltaTime, -0.001f));
+			offset += autoSpeed * Time.deltaTime;
+			renderer.material.SetTextureOffset("_MainTex", new Vector2(offset, -0.001f));
 			lastX += autoSpeed * Time.deltaTime;
 		}
 	}

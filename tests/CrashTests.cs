@@ -114,6 +114,17 @@ public class CrashTests {
 		Assert.False(cow.GetComponent<MeshRenderer>().enabled);
 	}
 
+	// A layer in auto mode keeps scrolling by autoSpeed each second on top of its movement.
+	[Fact]
+	public void AutoScrollAddsUpOverTime() {
+		Load(2, 1);
+		Scroll sky = Host.Find("Sky").GetComponent<Scroll>();
+		sky.auto = true;
+		sky.autoSpeed = -1;
+		Host.Wait(1);
+		Assert.True(sky.renderer.material.GetTextureOffset("_MainTex").x < -0.5f);
+	}
+
 	[Fact]
 	public void OnlyWreckedThingsCountTowardTheGoalButAllScore() {
 		CrashLander crash = Load(2, 1);
