@@ -19,7 +19,7 @@ public class AliensControl : MonoBehaviour
 
     /// <summary>
     /// Index of the next line in the current script. It is static, so it survives scene loads and
-    /// only returns to 0 in the closing branch of a script in Action.
+    /// only returns to 0 in the closing branch of a script in Action, or when R reloads the scene.
     /// </summary>
     public static int conversationState;
     /// <summary>
@@ -119,11 +119,12 @@ public class AliensControl : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-        // R clears the save and reloads this scene. The reload does not touch static fields, so
-        // conversationState, speechState and startCounter keep their values.
+        // R clears the save, restarts the conversation and reloads this scene. The reload does not
+        // touch static fields, so speechState and startCounter keep their values.
         if(Input.GetKeyDown(KeyCode.R))
         {
             TotalScore.ClearSave();
+            conversationState = 0;
             
             Application.LoadLevel(Application.loadedLevel);
         }
@@ -266,7 +267,7 @@ public class AliensControl : MonoBehaviour
                     lectureType = LectureType.EncouragementPlummet;
                 }
             }
-            else if(TotalScore.extraCrewMembers < 2 && lecturesDone[5] == 0 || Random.value > 0.8f)
+            else if(TotalScore.extraCrewMembers < 2 && (lecturesDone[5] == 0 || Random.value > 0.8f))
             {
                 lecturesDone[5]++;
                 lectureType = LectureType.Crew;
@@ -344,7 +345,7 @@ public class AliensControl : MonoBehaviour
                 }
                 break;
             // Chosen for successful high fives while slot 11 is unseen. The timed line is at state
-            // 9 and the closing branch at state 11.
+            // 9 and the closing branch at state 10.
             case LectureType.Congratulations1:
                  if (conversationState == 0)
                      alien1.Talk("BRO!");
@@ -370,7 +371,7 @@ public class AliensControl : MonoBehaviour
                     // Arms the auto-advance after the final spoken line.
                     actionTimer = 2.0f;
                 }
-                else if (conversationState == 11)
+                else if (conversationState == 10)
                 {
                     conversationState = 0;
                     speechState++;
@@ -379,7 +380,7 @@ public class AliensControl : MonoBehaviour
                 }
                 break;
             // Chosen when achievementFacePlant is above 0 and slot 12 is unseen. Same layout as
-            // Congratulations1: timed line at 9, closing at 11.
+            // Congratulations1: timed line at 9, closing at 10.
             case LectureType.Congratulations2:
                  if (conversationState == 0)
                      alien1.Talk("DID YOU SEE\nUS BRO!");
@@ -404,7 +405,7 @@ public class AliensControl : MonoBehaviour
                     alien2.Talk("PLEASE\nHOLD ME...");
                     actionTimer = 2.0f;
                 }
-                else if (conversationState == 11)
+                else if (conversationState == 10)
                 {
                     conversationState = 0;
                     speechState++;
@@ -413,7 +414,7 @@ public class AliensControl : MonoBehaviour
                 }
                 break;
             // One-shot script for achievementCaughtKittens equal to 1. Timed line at 9, closing at
-            // 11.
+            // 10.
             case LectureType.HooHah:
                  if (conversationState == 0)
                      alien1.Talk("WE TOTALLY\nRESCUED THAT\nSPACE KITTEN!");
@@ -438,7 +439,7 @@ public class AliensControl : MonoBehaviour
                     alien1.Talk("YEAH BRO!\nYEAH BRO! YEAH BRO!\nYEAH BRO!");
                     actionTimer = 2.0f;
                 }
-                else if (conversationState == 11)
+                else if (conversationState == 10)
                 {
                     conversationState = 0;
                     speechState++;
