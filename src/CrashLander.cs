@@ -1861,7 +1861,7 @@ public class CrashLander : MonoBehaviour
 			r 				+= rI;
 			c 				+= cI;
 			
-			float de 		= Math.Sin (i * Mathf.PI / Mathf.Clamp (length, 0, 1)) * w;
+			float de 		= Math.Sin (i * Mathf.PI / length) * w;
 			for (int m = -1 - (int) (de + 0.1f * w); m < 1 + (int) (de + 0.1f * w); m++) 
 			{
 				groundTextureProcedural.SetPixel ((int) c + m, (int) r, color);			
@@ -1936,7 +1936,7 @@ public class CrashLander : MonoBehaviour
 	public void ExplodeGround (Vector3 pos, float range)
 	{
 		float abX 			= pos.x - groundTransform.position.x;
-		int abInt 			= (int) (abX * 512 / 6);
+		int abInt 			= (int) (abX * 512 / 12);
 		
 		int row 			= GetGroundRowAt (abInt);
 		int c 				= 255 + abInt;	
@@ -2502,7 +2502,7 @@ public class CrashLander : MonoBehaviour
 		if(Random.value < chance)
 		{
 			Vector2 v 				= Vector3.zero;
-			float angle 		= GetGroundAngleAt (inc, ref v);
+			float angle 		= GetGroundAngleAt (inc * xDirection, ref v);
 			
 			if(angle < maxAngle && angle > -maxAngle)
 			{

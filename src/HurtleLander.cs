@@ -249,7 +249,7 @@ public partial class HurtleLander : MonoBehaviour {
 			} else {
 				heat = Mathf.Clamp(heat + t * (0.36f * (1f-(coolness*0.065f))), 0, 1);
 				followCamera.shake += t*0.7f;
-				if (heat > 0.5f) {
+				if (heat > 0.5f && heat <= 0.8f) {
 					followCamera.shake = Mathf.Clamp(followCamera.shake+t*1.2f,0.1f, 0.7f);
 				} else if (heat > 0.8f) {
 					followCamera.shake = Mathf.Clamp(followCamera.shake+t*1.3f,0.7f, 1.5f);
@@ -487,7 +487,7 @@ public partial class HurtleLander : MonoBehaviour {
 								ref dirPointXP
 							);
 						} else {
-							FindIntersect(new Vector2(0,0), new Vector2(0+relX * 100000, lY + relY * 100000),
+							FindIntersect(new Vector2(0,0), new Vector2(0+relX * 100000, 0 + relY * 100000),
 								new Vector2((-Screen.width/2 + 20), -10000),
 								new Vector2((-Screen.width/2 + 20), 10000),
 								ref dirPointXP

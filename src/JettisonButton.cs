@@ -30,6 +30,7 @@ public class JettisonButton : MonoBehaviour
 		}
 		
 		delay -= Time.deltaTime / Time.timeScale;
+		counter += Time.deltaTime / Time.timeScale;
 		
 		
 		float f = Mathf.PingPong( counter*120f, 60.0f ) - 30.0f;

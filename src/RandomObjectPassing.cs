@@ -9,9 +9,14 @@ public class RandomObjectPassing : MonoBehaviour {
 	public float rI;
 	public float randomRotation;
 	private Vector3 origin;
+	private float startRotation;
+	
+	void Awake () {
+		startRotation = rI;
+	}
 	
 	void Start () {
-		rI += Random.value*randomRotation*2-randomRotation;
+		rI = startRotation + Random.value*randomRotation*2-randomRotation;
 		origin = transform.position;
 		transform.position += Vector3.up * Random.value*5 + Vector3.right * Random.value * -3;		
 	}

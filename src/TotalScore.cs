@@ -71,6 +71,7 @@ public class TotalScore : MonoBehaviour {
 
 		// Launch stats
 		statHitObjectsOnLaunch = 0;
+		statHitCloudsOnLaunch = 0;
 		statHitCrewLostInCrash = 0;
 
 		// Plummet stats

@@ -31,7 +31,7 @@ public class UFOLights : MonoBehaviour {
 		for(var i=0; i < lightsRandomCount; i++)
 		{
 			var l = GameObject.Instantiate(lightObjectTinyPrefab) as Transform;
-			var p = Math.Point3OnCircle((2*Mathf.PI*i + Random.value*0.5f)/lightsCount, 5.4f + Random.value*4f);
+			var p = Math.Point3OnCircle((2*Mathf.PI*i + Random.value*0.5f)/lightsRandomCount, 5.4f + Random.value*4f);
 			l.transform.parent = rotateRing2;
 			l.transform.localPosition = new Vector3(p.x,Random.value*4-2,p.y);
 			sparkles[i] = l.gameObject.GetComponent<Sprite>();

@@ -9,7 +9,6 @@ public class LaunchTests {
 	static void Clean(int spaceHook, int seed) {
 		TotalScore.ClearSave();
 		TotalScore.ResetStats();
-		TotalScore.statHitCloudsOnLaunch = 0; // ResetStats leaves it
 		Time.timeScale = 1;
 		TotalScore.spaceHook = spaceHook;
 		HurtleLander.coolness = 0;
