@@ -259,7 +259,7 @@ public class ShopController : MonoBehaviour {
 				} else if(lectures[24] == 0) {
 					lectureType = LectureType.HighFiveSteady;
 					lectures[24]+=1;
-				} else if(lectures[26] == 0) {
+				} else if(lectures[27] == 0) {
 					lectureType = LectureType.CrashDestroy;
 					lectures[27]+=1;
 				} else if(lectures[27] == 1) {
@@ -689,7 +689,7 @@ public class ShopController : MonoBehaviour {
 			case 3:
 				lectureDuration = scientist.Talk("I am stunned by\nThe intensity of\nYour Bro Love...");
 				break;
-			case 6:
+			case 4:
 				lectureDuration = scientist.Talk("Will be a\nthing of legend!",exclaimColor);
 				break;
 			default:
@@ -736,10 +736,10 @@ public class ShopController : MonoBehaviour {
 			break;
 		case LectureType.HighFiveSteady:
 			switch(lectureStage) {
-			case 7:
+			case 6:
 				lectureDuration = scientist.Talk("I feel we\nAre getting close!");
 				break;
-			case 8:
+			case 7:
 				lectureDuration = scientist.Talk("It may take\nOnly a little\nMore destruction...");
 				break;
 			case 0:
