@@ -96,7 +96,7 @@ public class ShopBackGround : MonoBehaviour
         if (delay > 0.0f)
         {
             // Remembers the resting position, then starts the panel 450 units to the left of it.
-            finalPosition = transform.localPosition;
+            finalPosition = transform.position;
             transform.position -= Vector3.right * 450.0f;
         }
     }
