@@ -12,7 +12,7 @@ public class ShopTests {
 			Time.timeScale = 1;
 			lectures = new int[32];
 			foreach (int i in seen) {
-				lectures[i] = 1;
+				lectures[i]++;
 			}
 			lecturesGiven = given;
 			hasLoadedLectures = true;
@@ -144,6 +144,31 @@ public class ShopTests {
 		Host.Start("Shop");
 		Host.Wait(given == 0 ? 2.6f : 0.5f);
 		Assert.Equal("ScientistLecture: " + first, Said("ScientistLecture"));
+	}
+
+	// A panel placed under a moved parent slides in to where it was placed.
+	[Fact]
+	public void PanelUnderAMovedParentSlidesToItsPlace() {
+		OpenLab(0);
+		Application.LoadLevel("Shop");
+		Transform menu = Host.Find("ExitMenu").transform;
+		Vector3 place = menu.position;
+		GameObject holder = new GameObject("Holder");
+		holder.transform.position = new Vector3(30, 10, 0);
+		menu.parent = holder.transform;
+		Host.Wait(3);
+		Assert.Equal(place.x, menu.position.x, 1);
+	}
+
+	// After a failed high five on wrecked ground, the destruction lecture is given twice at most.
+	[Fact]
+	public void DestructionLectureStopsAfterItsSecondTime() {
+		Lab.Clean(2, 3, 24, 25, 27, 27, 28);
+		TotalScore.statMadeItToPlummet = TotalScore.statMadeItToCrash = TotalScore.statMadeItToHighFive = true;
+		TotalScore.statPercentageDestroyed = 0.9f;
+		Host.Start("Shop");
+		Host.Wait(0.5f);
+		Assert.Equal("ScientistLecture: It seems the / Seagulls have / Employed hairless...", Said("ScientistLecture"));
 	}
 
 	[Fact]
