@@ -44,7 +44,7 @@ public class AbilityRating : MonoBehaviour {
 			}
 		}	
 		
-		SetCostAmountText(GetCost(GetDegree()));
+		SetCostAmountText(GetDegree() < 6 ? GetCost(GetDegree()) : -1);
 	}
 
 	public virtual bool CanPurchase()

@@ -66,7 +66,11 @@ public class MoneyText : InfoText
         // Pads with zeros so the result has seven digits; for example, 4250 gets "000" and becomes
         // "0004250", and 7 becomes "0000007".
         string s = string.Empty;
-        if (currentMoneys / 100000 > 0)
+        if (currentMoneys / 1000000 > 0)
+        {
+            s = string.Empty;
+        }
+        else if (currentMoneys / 100000 > 0)
         {
             s = "0";
         }
@@ -137,11 +141,12 @@ public class MoneyText : InfoText
                 }
 
                 // Truncating currentMoneysF/5 shows only multiples of 5. Overshooting is then
-                // clamped to the score, so the counter stops exactly on it.
+                // clamped to the score, accumulator included, so the counter stops exactly on it.
                 currentMoneys = (int)(currentMoneysF / 5) * 5;
                 if (currentMoneys >= TotalScore.score)
                 {
                     currentMoneys = TotalScore.score;
+                    currentMoneysF = currentMoneys;
                 }
 
                 SetMoneyText();
@@ -188,6 +193,7 @@ public class MoneyText : InfoText
                 if (currentMoneys <= TotalScore.score )
                 {
                     currentMoneys = TotalScore.score;
+                    currentMoneysF = currentMoneys;
                 }
 
                 SetMoneyText();
