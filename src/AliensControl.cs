@@ -65,7 +65,7 @@ public class AliensControl : MonoBehaviour
     private void Start()
 	{
         // Max should be 31
-        lecturesDone = new int[31];
+        lecturesDone = new int[(int)LectureType.LecturesLength];
         for(int i = 0; i < lecturesDone.Length; i++)
         {
             lecturesDone[i] = 0;
@@ -227,58 +227,58 @@ public class AliensControl : MonoBehaviour
             // per save. For example, successfullHighFives at 3 with slot 11 at 0 gives
             // Congratulations1. On the next visit slot 11 is 1, so the test falls through to slot
             // 12.
-            if(TotalScore.successfullHighFives > 0 && lecturesDone[11] == 0)
+            if(TotalScore.successfullHighFives > 0 && lecturesDone[(int)LectureType.Congratulations1] == 0)
             {
-                lecturesDone[11]++;
+                lecturesDone[(int)LectureType.Congratulations1]++;
                 lectureType = LectureType.Congratulations1;
             }
-            else if(TotalScore.achievementFacePlant > 0 && lecturesDone[12] == 0)
+            else if(TotalScore.achievementFacePlant > 0 && lecturesDone[(int)LectureType.Congratulations2] == 0)
             {
-                lecturesDone[12]++;
+                lecturesDone[(int)LectureType.Congratulations2]++;
                 lectureType = LectureType.Congratulations2;
             }
-            else if(TotalScore.achievementCaughtKittens == 1 && lecturesDone[30] == 0)
+            else if(TotalScore.achievementCaughtKittens == 1 && lecturesDone[(int)LectureType.HooHah] == 0)
             {
-                lecturesDone[30]++;
+                lecturesDone[(int)LectureType.HooHah]++;
                 lectureType = LectureType.HooHah;
             }
             else if (!TotalScore.statMadeItToCrash)
             {
                 // A conversation plays whenever its slot is 0. Once seen, it repeats only when a
                 // fresh Random.value beats the threshold, here about a 5% chance.
-                if (TotalScore.seagullPheremones < 2 && (lecturesDone[16] == 0 || Random.value > 0.95f))
+                if (TotalScore.seagullPheremones < 2 && (lecturesDone[(int)LectureType.SeaguallsUseful] == 0 || Random.value > 0.95f))
                 {
-                    lecturesDone[16]++;
+                    lecturesDone[(int)LectureType.SeaguallsUseful]++;
                     lectureType = LectureType.SeaguallsUseful;
                 }
-                else if (TotalScore.airLubricant < 2 && (lecturesDone[1] == 0 || Random.value > 0.9f))
+                else if (TotalScore.airLubricant < 2 && (lecturesDone[(int)LectureType.LubricantPlummet] == 0 || Random.value > 0.9f))
                 {
-                    lecturesDone[1]++;
+                    lecturesDone[(int)LectureType.LubricantPlummet]++;
                     lectureType = LectureType.LubricantPlummet;
                 }
-                else if (TotalScore.seagullPheremones > 0 && (lecturesDone[7] == 0 || Random.value > 0.5f) && ShopController.lectures[7] > 0)
+                else if (TotalScore.seagullPheremones > 0 && (lecturesDone[(int)LectureType.Missiles] == 0 || Random.value > 0.5f) && ShopController.lectures[(int)LectureType.Missiles] > 0)
                 {
-                    lecturesDone[7]++;
+                    lecturesDone[(int)LectureType.Missiles]++;
                     lectureType = LectureType.Missiles;
                 }
                 else
                 {
-                    lecturesDone[18]++;
+                    lecturesDone[(int)LectureType.EncouragementPlummet]++;
                     lectureType = LectureType.EncouragementPlummet;
                 }
             }
-            else if(TotalScore.extraCrewMembers < 2 && (lecturesDone[5] == 0 || Random.value > 0.8f))
+            else if(TotalScore.extraCrewMembers < 2 && (lecturesDone[(int)LectureType.Crew] == 0 || Random.value > 0.8f))
             {
-                lecturesDone[5]++;
+                lecturesDone[(int)LectureType.Crew]++;
                 lectureType = LectureType.Crew;
             }
             else 
             {
                 // Crash group. EncouragementCrash comes first when under half was destroyed (for
                 // example 0.3), and slot 19 is unseen or a roll above 0.7 succeeds.
-                if(TotalScore.statPercentageDestroyed < 0.5f && (lecturesDone[19] == 0 || Random.value > 0.7f))
+                if(TotalScore.statPercentageDestroyed < 0.5f && (lecturesDone[(int)LectureType.EncouragementCrash] == 0 || Random.value > 0.7f))
                 {
-                    lecturesDone[19]++;
+                    lecturesDone[(int)LectureType.EncouragementCrash]++;
                     lectureType = LectureType.EncouragementCrash;
                 }
                 else if (Random.value > 0.6f)
@@ -544,7 +544,7 @@ public class AliensControl : MonoBehaviour
                     return;
                 }
                 break;
-            // Reachable only when ShopController.lectures[7] is above 0 and some seagullPheremones
+            // Reachable only when ShopController.lectures[(int)LectureType.Missiles] is above 0 and some seagullPheremones
             // were collected.
             case LectureType.Missiles:
                 if (conversationState == 0)

@@ -79,216 +79,216 @@ public class ShopController : MonoBehaviour {
 	}
 	
 	protected void ChooseLecture() {
-		if(lectures[28] == 0) {
+		if(lectures[(int)LectureType.Intro] == 0) {
 			lectureType = LectureType.Intro;
-			lectures[28]++;
+			lectures[(int)LectureType.Intro]++;
 			lecturesGiven++;
 			ContinueLecture();
 			return;
 		}
-		if(lectures[7] == 0 && TotalScore.seagullPheremones >= 1 && TotalScore.statHitByMissile>0) {
+		if(lectures[(int)LectureType.Missiles] == 0 && TotalScore.seagullPheremones >= 1 && TotalScore.statHitByMissile>0) {
 			lectureType = LectureType.Missiles;
-			lectures[7]++;
+			lectures[(int)LectureType.Missiles]++;
 			ContinueLecture();
 			return;
 		}
 		if(!TotalScore.statMadeItToPlummet) {
-			if(lectures[6] == 0 && TotalScore.spaceHook < 1) {
+			if(lectures[(int)LectureType.SpaceHook] == 0 && TotalScore.spaceHook < 1) {
 				lectureType = LectureType.SpaceHook;
-				lectures[6]+=1;
+				lectures[(int)LectureType.SpaceHook]+=1;
 			} else
-			if(lectures[15] == 0 && TotalScore.statHitObjectsOnLaunch<6) {
+			if(lectures[(int)LectureType.LaunchCareful] == 0 && TotalScore.statHitObjectsOnLaunch<6) {
 				lectureType = LectureType.LaunchCareful;
-				lectures[15]++;
+				lectures[(int)LectureType.LaunchCareful]++;
 			} else
-			if(lectures[14] == 0 && TotalScore.spaceHook < 3) {
+			if(lectures[(int)LectureType.SpaceHookDesperate] == 0 && TotalScore.spaceHook < 3) {
 				lectureType = LectureType.SpaceHookDesperate;
-				lectures[14]+=1;
+				lectures[(int)LectureType.SpaceHookDesperate]+=1;
 			} else {
 				ExitLecture();
 				return;
 			}
 		} else if(!TotalScore.statMadeItToCrash) {
-			if(lectures[7] == 0 && TotalScore.seagullPheremones >= 1) {
+			if(lectures[(int)LectureType.Missiles] == 0 && TotalScore.seagullPheremones >= 1) {
 				lectureType = LectureType.Missiles;
-				lectures[7]++;
+				lectures[(int)LectureType.Missiles]++;
 			} else
-			if(lectures[17] == 0 && TotalScore.statPlummetAltitudeReached >6500) {
+			if(lectures[(int)LectureType.PlummetDown] == 0 && TotalScore.statPlummetAltitudeReached >6500) {
 				lectureType = LectureType.PlummetDown;
-				lectures[17]++;
+				lectures[(int)LectureType.PlummetDown]++;
 			} else
-			if(lectures[6] == 0 && TotalScore.spaceHook < 1) {
+			if(lectures[(int)LectureType.SpaceHook] == 0 && TotalScore.spaceHook < 1) {
 				lectureType = LectureType.SpaceHook;
-				lectures[6]+=1;
+				lectures[(int)LectureType.SpaceHook]+=1;
 			} else 
-			if(lectures[16] == 0 && TotalScore.statHitPlummetSeagulls<1) {
+			if(lectures[(int)LectureType.SeaguallsUseful] == 0 && TotalScore.statHitPlummetSeagulls<1) {
 				lectureType = LectureType.SeaguallsUseful;
-				lectures[16]++;
+				lectures[(int)LectureType.SeaguallsUseful]++;
 			} else
-			if(lectures[2] == 0 && TotalScore.statHitPlummetSeagulls<3 && TotalScore.seagullPheremones < 1) {
+			if(lectures[(int)LectureType.SeaguallsPheremones] == 0 && TotalScore.statHitPlummetSeagulls<3 && TotalScore.seagullPheremones < 1) {
 				lectureType = LectureType.SeaguallsPheremones;
-				lectures[2]+=1;
+				lectures[(int)LectureType.SeaguallsPheremones]+=1;
 			} else 
-			if(lectures[9] == 0 && TotalScore.statHitCloudsOnLaunch>0) {
+			if(lectures[(int)LectureType.Clouds] == 0 && TotalScore.statHitCloudsOnLaunch>0) {
 				lectureType = LectureType.Clouds;
-				lectures[9]+=1;
+				lectures[(int)LectureType.Clouds]+=1;
 			} else 
-			if(lectures[1] == 0 && TotalScore.airLubricant < 2) {
+			if(lectures[(int)LectureType.LubricantPlummet] == 0 && TotalScore.airLubricant < 2) {
 				lectureType = LectureType.LubricantPlummet;
-				lectures[1]+=1;
+				lectures[(int)LectureType.LubricantPlummet]+=1;
 			} else 
-			if(lectures[18] == 0 && TotalScore.statPlummetAltitudeReached <3000) {
+			if(lectures[(int)LectureType.EncouragementPlummet] == 0 && TotalScore.statPlummetAltitudeReached <3000) {
 				lectureType = LectureType.EncouragementPlummet;
-				lectures[18]++;
+				lectures[(int)LectureType.EncouragementPlummet]++;
 			} else
-			if(lectures[22] == 0 && TotalScore.statSomersaults < 1) {
+			if(lectures[(int)LectureType.Somersault] == 0 && TotalScore.statSomersaults < 1) {
 				lectureType = LectureType.Somersault;
-				lectures[22]++;
+				lectures[(int)LectureType.Somersault]++;
 			} else
-			if(lectures[14] == 0 && TotalScore.spaceHook < 3) {
+			if(lectures[(int)LectureType.SpaceHookDesperate] == 0 && TotalScore.spaceHook < 3) {
 				lectureType = LectureType.SpaceHookDesperate;
-				lectures[14]+=1;
+				lectures[(int)LectureType.SpaceHookDesperate]+=1;
 			} else
-			if(lectures[5] == 0 && TotalScore.extraCrewMembers < 3) {
+			if(lectures[(int)LectureType.Crew] == 0 && TotalScore.extraCrewMembers < 3) {
 				lectureType = LectureType.Crew;
-				lectures[5]+=1;
+				lectures[(int)LectureType.Crew]+=1;
 			} else {
 				ExitLecture();
 				return;
 			}
 		} else if(!TotalScore.statMadeItToHighFive) {
-			if(lectures[8] == 0 && TotalScore.statUsedCrashSlope < 5) {
+			if(lectures[(int)LectureType.Slopes] == 0 && TotalScore.statUsedCrashSlope < 5) {
 				lectureType = LectureType.Slopes;
-				lectures[8]++;
+				lectures[(int)LectureType.Slopes]++;
 			} else
-			if(lectures[27] == 0 && TotalScore.statPercentageDestroyed <0.2f) {
+			if(lectures[(int)LectureType.CrashDestroy] == 0 && TotalScore.statPercentageDestroyed <0.2f) {
 				lectureType = LectureType.CrashDestroy;
-				lectures[27]+=1;
+				lectures[(int)LectureType.CrashDestroy]+=1;
 			} else 
-			if(TotalScore.statCrewEnteringCrash < 1 && lectures[1] == 0 && TotalScore.airLubricant < 2) {
+			if(TotalScore.statCrewEnteringCrash < 1 && lectures[(int)LectureType.LubricantPlummet] == 0 && TotalScore.airLubricant < 2) {
 				lectureType = LectureType.LubricantPlummet;
-				lectures[1]+=1;
+				lectures[(int)LectureType.LubricantPlummet]+=1;
 			} else 
-			if(TotalScore.statCrewEnteringCrash < 1 && lectures[9] == 0 && TotalScore.statHitCloudsOnLaunch>0) {
+			if(TotalScore.statCrewEnteringCrash < 1 && lectures[(int)LectureType.Clouds] == 0 && TotalScore.statHitCloudsOnLaunch>0) {
 				lectureType = LectureType.Clouds;
-				lectures[9]+=1;
+				lectures[(int)LectureType.Clouds]+=1;
 			} else 
-			if(TotalScore.statCrewEnteringCrash < 1 && lectures[2] == 0 && TotalScore.statHitPlummetSeagulls<3 && TotalScore.seagullPheremones < 1) {
+			if(TotalScore.statCrewEnteringCrash < 1 && lectures[(int)LectureType.SeaguallsPheremones] == 0 && TotalScore.statHitPlummetSeagulls<3 && TotalScore.seagullPheremones < 1) {
 				lectureType = LectureType.SeaguallsPheremones;
-				lectures[2]+=1;
+				lectures[(int)LectureType.SeaguallsPheremones]+=1;
 			} else 
-			if(lectures[4] == 0 && TotalScore.bouncyLander < 3) {
+			if(lectures[(int)LectureType.Bounce] == 0 && TotalScore.bouncyLander < 3) {
 				lectureType = LectureType.Bounce;
-				lectures[4]+=1;
+				lectures[(int)LectureType.Bounce]+=1;
 			} else
-			if(lectures[21] == 0) {
+			if(lectures[(int)LectureType.Buildings] == 0) {
 				lectureType = LectureType.Buildings;
-				lectures[21]+=1;
+				lectures[(int)LectureType.Buildings]+=1;
 			} else
-			if(lectures[23] == 0 && TotalScore.airLubricant < 3) {
+			if(lectures[(int)LectureType.LubricantCrash] == 0 && TotalScore.airLubricant < 3) {
 				lectureType = LectureType.LubricantCrash;
-				lectures[23]+=1;
+				lectures[(int)LectureType.LubricantCrash]+=1;
 			} else
-			if(lectures[5] == 0 && TotalScore.extraCrewMembers < 3) {
+			if(lectures[(int)LectureType.Crew] == 0 && TotalScore.extraCrewMembers < 3) {
 				lectureType = LectureType.Crew;
-				lectures[5]+=1;
+				lectures[(int)LectureType.Crew]+=1;
 			} else 
-			if(lectures[19] == 0 && TotalScore.statPercentageDestroyed < 0.2f) {
+			if(lectures[(int)LectureType.EncouragementCrash] == 0 && TotalScore.statPercentageDestroyed < 0.2f) {
 				lectureType = LectureType.EncouragementCrash;
-				lectures[19]+=1;
+				lectures[(int)LectureType.EncouragementCrash]+=1;
 			} else
-			if(lectures[20] == 0 && TotalScore.statPercentageDestroyed > 0.5f) {
+			if(lectures[(int)LectureType.EncouragementCrashAwesome] == 0 && TotalScore.statPercentageDestroyed > 0.5f) {
 				lectureType = LectureType.EncouragementCrashAwesome;
-				lectures[20]+=1;
+				lectures[(int)LectureType.EncouragementCrashAwesome]+=1;
 			} else {
 				ExitLecture();
 				return;
 			}
 		} else if(!TotalScore.statCompletedHighFive) {
-			if(lectures[26] == 0 && TotalScore.statPercentageDestroyed < 0.8f) {
+			if(lectures[(int)LectureType.HighFiveIntro] == 0 && TotalScore.statPercentageDestroyed < 0.8f) {
 				lectureType = LectureType.HighFiveIntro;
-				lectures[26]++;
+				lectures[(int)LectureType.HighFiveIntro]++;
 				ContinueLecture();
 				return;
 			}
 			if(TotalScore.statPercentageDestroyed < 0.6f) {
-				if(lectures[27] == 0 && TotalScore.statPercentageDestroyed <0.5f) {
+				if(lectures[(int)LectureType.CrashDestroy] == 0 && TotalScore.statPercentageDestroyed <0.5f) {
 					lectureType = LectureType.CrashDestroy;
-					lectures[27]+=1;
-				} else if(lectures[3] == 0 && TotalScore.handCream < 3) {
+					lectures[(int)LectureType.CrashDestroy]+=1;
+				} else if(lectures[(int)LectureType.HandCream] == 0 && TotalScore.handCream < 3) {
 					lectureType = LectureType.HandCream;
-					lectures[3]+=1;
+					lectures[(int)LectureType.HandCream]+=1;
 				} else
-				if(lectures[4] == 0 && TotalScore.bouncyLander < 4) {
+				if(lectures[(int)LectureType.Bounce] == 0 && TotalScore.bouncyLander < 4) {
 					lectureType = LectureType.Bounce;
-					lectures[4]+=1;
+					lectures[(int)LectureType.Bounce]+=1;
 				} else 
-				if(lectures[19] == 0 && TotalScore.statPercentageDestroyed < 0.2f) {
+				if(lectures[(int)LectureType.EncouragementCrash] == 0 && TotalScore.statPercentageDestroyed < 0.2f) {
 					lectureType = LectureType.EncouragementCrash;
-					lectures[19]+=1;
-				} else if(lectures[20] == 0 && TotalScore.statPercentageDestroyed > 0.5f) {
+					lectures[(int)LectureType.EncouragementCrash]+=1;
+				} else if(lectures[(int)LectureType.EncouragementCrashAwesome] == 0 && TotalScore.statPercentageDestroyed > 0.5f) {
 					lectureType = LectureType.EncouragementCrashAwesome;
-					lectures[20]+=1;
-				} else if(lectures[5] == 0 && TotalScore.extraCrewMembers < 4) {
+					lectures[(int)LectureType.EncouragementCrashAwesome]+=1;
+				} else if(lectures[(int)LectureType.Crew] == 0 && TotalScore.extraCrewMembers < 4) {
 					lectureType = LectureType.Crew;
-					lectures[5]+=1;
-				} else if(lectures[21] == 0) {
+					lectures[(int)LectureType.Crew]+=1;
+				} else if(lectures[(int)LectureType.Buildings] == 0) {
 					lectureType = LectureType.Buildings;
-					lectures[21]+=1;
-				} else if(lectures[27] == 1) {
+					lectures[(int)LectureType.Buildings]+=1;
+				} else if(lectures[(int)LectureType.CrashDestroy] == 1) {
 					lectureType = LectureType.CrashDestroy;
-					lectures[27]+=1;
-				} else if(lectures[19] == 0) {
+					lectures[(int)LectureType.CrashDestroy]+=1;
+				} else if(lectures[(int)LectureType.EncouragementCrash] == 0) {
 					lectureType = LectureType.EncouragementCrash;
-					lectures[19]+=1;
-				} else if(lectures[5] == 0 && TotalScore.extraCrewMembers < 6) {
+					lectures[(int)LectureType.EncouragementCrash]+=1;
+				} else if(lectures[(int)LectureType.Crew] == 0 && TotalScore.extraCrewMembers < 6) {
 					lectureType = LectureType.Crew;
-					lectures[5]+=1;
+					lectures[(int)LectureType.Crew]+=1;
 				} else {
 					ExitLecture();
 					return;
 				}
 			} else {
-				if(lectures[3] == 0 && TotalScore.handCream < 3) {
+				if(lectures[(int)LectureType.HandCream] == 0 && TotalScore.handCream < 3) {
 					lectureType = LectureType.HandCream;
-					lectures[3]+=1;
+					lectures[(int)LectureType.HandCream]+=1;
 				} else
-				if(lectures[25] == 0) {
+				if(lectures[(int)LectureType.HighFiveBetter] == 0) {
 					lectureType = LectureType.HighFiveBetter;
-					lectures[25]+=1;
-				} else if(lectures[24] == 0) {
+					lectures[(int)LectureType.HighFiveBetter]+=1;
+				} else if(lectures[(int)LectureType.HighFiveSteady] == 0) {
 					lectureType = LectureType.HighFiveSteady;
-					lectures[24]+=1;
-				} else if(lectures[27] == 0) {
+					lectures[(int)LectureType.HighFiveSteady]+=1;
+				} else if(lectures[(int)LectureType.CrashDestroy] == 0) {
 					lectureType = LectureType.CrashDestroy;
-					lectures[27]+=1;
-				} else if(lectures[27] == 1) {
+					lectures[(int)LectureType.CrashDestroy]+=1;
+				} else if(lectures[(int)LectureType.CrashDestroy] == 1) {
 					lectureType = LectureType.CrashDestroy;
-					lectures[27]+=1;
-				} else if(lectures[21] == 0) {
+					lectures[(int)LectureType.CrashDestroy]+=1;
+				} else if(lectures[(int)LectureType.Buildings] == 0) {
 					lectureType = LectureType.Buildings;
-					lectures[21]+=1;
-				} else if(lectures[25] == 1) {
+					lectures[(int)LectureType.Buildings]+=1;
+				} else if(lectures[(int)LectureType.HighFiveBetter] == 1) {
 					lectureType = LectureType.HighFiveBetter;
-					lectures[25]+=1;
-				} else if(lectures[24] == 1) {
+					lectures[(int)LectureType.HighFiveBetter]+=1;
+				} else if(lectures[(int)LectureType.HighFiveSteady] == 1) {
 					lectureType = LectureType.HighFiveSteady;
-					lectures[24]+=1;
-				}  else if(lectures[21] == 1) {
+					lectures[(int)LectureType.HighFiveSteady]+=1;
+				}  else if(lectures[(int)LectureType.Buildings] == 1) {
 					lectureType = LectureType.Buildings;
-					lectures[21]+=1;
+					lectures[(int)LectureType.Buildings]+=1;
 				} else {
 					ExitLecture();
 					return;
 				}
 			}
 		} else {
-			if(lectures[11] == 0) {
+			if(lectures[(int)LectureType.Congratulations1] == 0) {
 				lectureType = LectureType.Congratulations1;
-				lectures[11]++;
+				lectures[(int)LectureType.Congratulations1]++;
 			} else {
 				lectureType = LectureType.Congratulations2;
-				lectures[12]++;
+				lectures[(int)LectureType.Congratulations2]++;
 			}
 		}
 		if(lecturesGiven == 0 && lectureType != LectureType.Intro) {
