@@ -281,11 +281,11 @@ public class CrashLander : MonoBehaviour
 	void Update () 
 	{
 		frame++;
-		t 						= UnityEngine.Mathf.Clamp (Time.deltaTime, 0.00f, 0.033f);
-		heightScale 			= UnityEngine.Mathf.Clamp(heightScale + 0.013f * t, 0.00f, 0.8f);
-		heightScaleM 			= 0.6f + UnityEngine.Mathf.Clamp (UnityEngine.Mathf.Sin(groundSin1 * 1.0f / 4f) * 4.0f - 3.4f, 0.00f, 0.6f) 
-									   + UnityEngine.Mathf.Clamp (UnityEngine.Mathf.Sin(groundSin3 * 1.0f / 5f) * 6.0f - 5.3f, 0.00f, 0.4f) 
-									   + UnityEngine.Mathf.Clamp (UnityEngine.Mathf.Sin(groundSin2 * 1.0f / 3f) * 4.0f - 3.5f, 0.00f, 0.3f);
+		t 						= Mathf.Clamp (Time.deltaTime, 0.00f, 0.033f);
+		heightScale 			= Mathf.Clamp(heightScale + 0.013f * t, 0.00f, 0.8f);
+		heightScaleM 			= 0.6f + Mathf.Clamp (Mathf.Sin(groundSin1 * 1.0f / 4f) * 4.0f - 3.4f, 0.00f, 0.6f) 
+									   + Mathf.Clamp (Mathf.Sin(groundSin3 * 1.0f / 5f) * 6.0f - 5.3f, 0.00f, 0.4f) 
+									   + Mathf.Clamp (Mathf.Sin(groundSin2 * 1.0f / 3f) * 4.0f - 3.5f, 0.00f, 0.3f);
 		
 		x 						+= xI * t;
 		y 						+= yI * t;
@@ -295,7 +295,7 @@ public class CrashLander : MonoBehaviour
 		if (stateCounter > 3.0f) 
 		{
 			state 					= ++state % 3;
-			stateCounter			= -UnityEngine.Random.value * 2.0f;
+			stateCounter			= -Random.value * 2.0f;
 		}
 		
 		RunGroundGeneration ();
@@ -318,7 +318,7 @@ public class CrashLander : MonoBehaviour
 		
 		// Angle /////////////////////
 		float angle 			= Mathf.Atan2(-yI, xI);
-		transform.eulerAngles 	= new Vector3 (0, 0, -angle * 180 / UnityEngine.Mathf.PI - 90.0f);
+		transform.eulerAngles 	= new Vector3 (0, 0, -angle * 180 / Mathf.PI - 90.0f);
 		
 		// Input Handling /////////////////////		
 		if (Input.GetButtonDown ("Fire1") || Input.GetKeyDown(KeyCode.Space) ) 
@@ -478,7 +478,7 @@ public class CrashLander : MonoBehaviour
 			else if (absCurrentAngle > absGroundAngle + 1.0f && speed > 0.5f ) 
 			{
 				float angleDiff = -(absCurrentAngle - absGroundAngle);
-				speed 			*= (1.0f - UnityEngine.Mathf.Abs(absCurrentAngle - absGroundAngle) * 0.4f * (1.3f - bounceM * 0.3f));
+				speed 			*= (1.0f - Mathf.Abs(absCurrentAngle - absGroundAngle) * 0.4f * (1.3f - bounceM * 0.3f));
 				if(xI > 0.0f)
 				{
 					groundVector= Math.Point2OnCircle (angleDiff + 1.0f/2.0f * Mathf.PI, speed  * 0.6f);
@@ -831,7 +831,7 @@ public class CrashLander : MonoBehaviour
 					
 					TotalScore.statPercentageDestroyed = (float) destructionTotal / (float)destructionGoal;
 					
-					infoText.SetText ("DESTROYED " + UnityEngine.Mathf.Round ((float) destructionTotal / (float) destructionGoal * 100.0f) + "%");
+					infoText.SetText ("DESTROYED " + Mathf.Round ((float) destructionTotal / (float) destructionGoal * 100.0f) + "%");
 					
 					switch (Random.Range(0, 4))
 					{
@@ -859,7 +859,7 @@ public class CrashLander : MonoBehaviour
 					var sA 					= new Vector3(seagullAttract.x - collideables[i].transform.position.x, seagullAttract.y - collideables[i].transform.position.y, 0f);
 					dist 					= sA.magnitude;
 					collideables[i].transform.position 	+= sA.normalized / Mathf.Clamp (dist, 0.8f, 20.0f) * TotalScore.seagullPheremones * (0.4f + speed * 0.01f) * t ;
-					collideables[i].transform.position 		+= sA.normalized / UnityEngine.Mathf.Clamp (dist, 1.0f, 1.5f) * ((TotalScore.seagullPheremones + 6) * 0.15f) * t ;
+					collideables[i].transform.position 		+= sA.normalized / Mathf.Clamp (dist, 1.0f, 1.5f) * ((TotalScore.seagullPheremones + 6) * 0.15f) * t ;
 				}
 			}
 		}
@@ -874,7 +874,7 @@ public class CrashLander : MonoBehaviour
 		}
 		else
 		{
-			transform.eulerAngles = new Vector3 (0, 0, -angle * 180 / UnityEngine.Mathf.PI - 90.0f);
+			transform.eulerAngles = new Vector3 (0, 0, -angle * 180 / Mathf.PI - 90.0f);
 		}
 		
 		if(Time.timeScale != 1.0f)
@@ -1009,7 +1009,7 @@ public class CrashLander : MonoBehaviour
 			}
 		}
 		
-		landerGroundState 			= GetGroundState (x + 0.1f * UnityEngine.Mathf.Sign (xI));
+		landerGroundState 			= GetGroundState (x + 0.1f * Mathf.Sign (xI));
 		if( !underwater && landerGroundState == 3 ) 
 		{
 			if( yI < 0.0f && y < -1.15f )
@@ -1090,7 +1090,7 @@ public class CrashLander : MonoBehaviour
 				if(underwater || (landerGroundState == 3 && y < -0.95f && yI > -1.0f) )
 				{
 					counter 		+= t;
-					float countD 	= UnityEngine.Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
+					float countD 	= Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
 					if(counter > countD)
 					{
 						counter 			-= countD;
@@ -1113,7 +1113,7 @@ public class CrashLander : MonoBehaviour
 				{
 					//Standard flight particles:
 					counter 		+= t;
-					float countD 	= UnityEngine.Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
+					float countD 	= Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
 					if(counter > countD)
 					{
 						counter 			-= countD;
@@ -1144,7 +1144,7 @@ public class CrashLander : MonoBehaviour
 				if(underwater || (landerGroundState == 3 && y < -0.95f && yI > -1.0f))
 				{
 					counter 		+= t;
-						float countD 	= UnityEngine.Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
+						float countD 	= Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
 					if(counter > countD)
 					{
 						counter 			-= countD;
@@ -1166,7 +1166,7 @@ public class CrashLander : MonoBehaviour
 				else if(selfDestructTimer < 3.0f)
 				{
 					counter 		+= t;
-						float countD 	= UnityEngine.Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
+						float countD 	= Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
 					if(counter > countD)
 					{
 						Vector3 l 			= transform.position - (xys > 2.0f ? velocity.normalized * 0.2f : Vector3.zero);
@@ -1193,7 +1193,7 @@ public class CrashLander : MonoBehaviour
 			if(underwater || (landerGroundState == 3 && y < -0.95f && yI > -1.0f) )
 			{
 				counter 		+= t;
-				float countD 	= UnityEngine.Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
+				float countD 	= Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
 				if(counter > countD)
 				{
 					counter 			-= countD;
@@ -1215,7 +1215,7 @@ public class CrashLander : MonoBehaviour
 			else if(selfDestructTimer < 3.0f)
 			{
 				counter 		+= t;
-				float countD 	= UnityEngine.Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
+				float countD 	= Mathf.Clamp (frameRate - xys * 0.6f, 0.006f, 0.0667f);
 				if(counter > countD)
 				{
 					Vector3 l 			= transform.position - (xys > 2.0f ? velocity.normalized * 0.2f : Vector3.zero);
@@ -1245,7 +1245,7 @@ public class CrashLander : MonoBehaviour
 		{
 			if(speechCounter > 2.0f)
 			{
-				speechCounter 	= -1.0f - UnityEngine.Random.value;
+				speechCounter 	= -1.0f - Random.value;
 				if(TotalScore.statUsedCrashSlope < 0.2f && yI < 4 && y < 3)
 				{
 					speechIndex++;
@@ -1314,7 +1314,7 @@ public class CrashLander : MonoBehaviour
 		{
 			if (TotalScore.airLubricant >= 2 && y > 3.5f && yI > 0 )
 			{
-				bonusScore 			+= t * UnityEngine.Mathf.Clamp(y - 3.5f, 0, 50f) * 0.1f;
+				bonusScore 			+= t * Mathf.Clamp(y - 3.5f, 0, 50f) * 0.1f;
 				bonusDelay 			= 0.0f;
 				bonusInfo.SetColor (Color.yellow, Color.white);
 			}
@@ -1327,7 +1327,7 @@ public class CrashLander : MonoBehaviour
 		//Update Bonus Gui:
 		if(bonusScore > 0.5f)
 		{
-			bonusInfo.SetText (string.Format ("{0}", UnityEngine.Mathf.Round (bonusScore * 10) * 10));
+			bonusInfo.SetText (string.Format ("{0}", Mathf.Round (bonusScore * 10) * 10));
 			bonusInfo.gameObject.active 	= true;
 		}
 		else
@@ -1340,9 +1340,9 @@ public class CrashLander : MonoBehaviour
 			{
 				BonusText a 			= Instantiate (bonusText) as BonusText;
 				a.transform.position 	= transform.position + Vector3.up * 0.6f - Vector3.forward * 4.4f;
-				a.transform.localScale 	= Vector3.one * (0.6f + 0.003f * UnityEngine.Mathf.Clamp (bonusScore, 0.0f, 100.0f) );
-				a.SetText (string.Format ("{0}", UnityEngine.Mathf.Round (bonusScore * 10) * 10));
-				TotalScore.AddScore ((int) UnityEngine.Mathf.Round (bonusScore * 10) * 10);
+				a.transform.localScale 	= Vector3.one * (0.6f + 0.003f * Mathf.Clamp (bonusScore, 0.0f, 100.0f) );
+				a.SetText (string.Format ("{0}", Mathf.Round (bonusScore * 10) * 10));
+				TotalScore.AddScore ((int) Mathf.Round (bonusScore * 10) * 10);
 				
 				sparkleEmitter.transform.position = a.transform.position;
 				sparkleEmitter.Emit (
@@ -1383,7 +1383,7 @@ public class CrashLander : MonoBehaviour
 				DrawGround (i, j, groundHeight, colorFarmGrass1, colorFarmGrass2, colorFarmDirt1, colorFarmDirt2);
 			}
 			
-			DrawGrass (i, (int) groundHeight, 0 + UnityEngine.Random.Range (0, 3), colorFarmGrass1 * 1.18f);
+			DrawGrass (i, (int) groundHeight, 0 + Random.Range (0, 3), colorFarmGrass1 * 1.18f);
 			break;
 		case 1:
 			for(int j = 0; j < groundTextureProcedural.height; j++)
@@ -1396,7 +1396,7 @@ public class CrashLander : MonoBehaviour
 			{
 				DrawGround (i, j, groundHeight, colorDesertGrass1, colorDesertGrass2, colorDesertDirt1, colorDesertDirt2);
 			}
-			DrawGrass (i, (int) groundHeight, UnityEngine.Random.Range (0, 3), colorDesertDirt1 * 1.25f);
+			DrawGrass (i, (int) groundHeight, Random.Range (0, 3), colorDesertDirt1 * 1.25f);
 			break;
 		case 3:
 			for(int j = 0; j < groundTextureProcedural.height; j++)
@@ -1406,11 +1406,11 @@ public class CrashLander : MonoBehaviour
 			            		
 			if(groundHeight < 220.0f)
 			{             		
-				DrawGrass (i, (int) groundHeight, -1 + UnityEngine.Random.Range (0, 6), colorOceanGrass2 * 0.85f);
+				DrawGrass (i, (int) groundHeight, -1 + Random.Range (0, 6), colorOceanGrass2 * 0.85f);
 			}
 			else
 			{
-				DrawGrass (i, (int) groundHeight, -1 + UnityEngine.Random.Range (0, 4), colorOceanGrass1 * 0.9f);		
+				DrawGrass (i, (int) groundHeight, -1 + Random.Range (0, 4), colorOceanGrass1 * 0.9f);		
 			}
 			break;
 		case 4:
@@ -1428,7 +1428,7 @@ public class CrashLander : MonoBehaviour
 	{
 		float gh 			= CalculateGrassHeight (x - 6 + (float)i/(float)groundTextureProcedural.width * 12);
 		float dh 			= CalculateDirtHeight  (x - 6 + (float)i/(float)groundTextureProcedural.width * 12);
-		float gM 			= UnityEngine.Mathf.Max (grassM1, grassM2);
+		float gM 			= Mathf.Max (grassM1, grassM2);
 		
 		if(j < groundHeight - (8 * gM + gh * (1.0f + gM * 0.5f) ) )
 		{
@@ -1464,7 +1464,7 @@ public class CrashLander : MonoBehaviour
 	
 	private void StartGroundGeneration ()
 	{
-		randomGroundSeed 		= UnityEngine.Random.value * 7.0f;
+		randomGroundSeed 		= Random.value * 7.0f;
 		for(int i = 0; i < groundTextureProcedural.width; i++)
 		{
 			ItterateGroundHeight ();
@@ -1606,13 +1606,13 @@ public class CrashLander : MonoBehaviour
 		for (int j = -(int)(dI / 2.0f); j <= (int)(dI / 2.0f); j++) 
 		{
 			int groundHeight= 0;
-			float disth 	= UnityEngine.Mathf.Abs(j * 2.0f)/dI;
+			float disth 	= Mathf.Abs(j * 2.0f)/dI;
 			float dP 		= 1.0f - disth * disth * disth;
 			if (GetGroundPixelDiffAt (c + j, row, dI, ref groundHeight))
 			{
 				int d 			= (int) (groundHeight * dP);
 				
-				int mod 		= UnityEngine.Mathf.Abs ( groundHeight );
+				int mod 		= Mathf.Abs ( groundHeight );
 				Color[] ct 		= 
 					groundTextureProcedural.GetPixels (c + j, mod, 1, 512 - mod*2);
 				groundTextureProcedural.SetPixels (
@@ -1638,13 +1638,13 @@ public class CrashLander : MonoBehaviour
 	
 	private bool IsInGround (float x, float y, float range)
 	{
-		int dI 				= (int) UnityEngine.Mathf.Ceil (range * 512 / 12);
+		int dI 				= (int) Mathf.Ceil (range * 512 / 12);
 		
 		float abX 			= x - groundTransform.position.x;
 		int abInt 			= (int) (abX * 512 / 12);
 		int c 				= 255 + abInt;
 		
-		float abY 			= UnityEngine.Mathf.Clamp (y - groundTransform.position.y, -100f, 100f);
+		float abY 			= Mathf.Clamp (y - groundTransform.position.y, -100f, 100f);
 		int row 			= 255 + (int) (abY * 512 / 12);
 		
 		for (int i = c - dI / 2 - 1; i <= c + dI / 2 + 1; i++) 
@@ -1679,17 +1679,17 @@ public class CrashLander : MonoBehaviour
 		if(state == 0)
 		{
 			groundSin1I 		+= 1.0f * t;
-			groundSin1 			+= (0.82f + 1.0f * UnityEngine.Mathf.Sin(groundSin1I) ) * t;
+			groundSin1 			+= (0.82f + 1.0f * Mathf.Sin(groundSin1I) ) * t;
 			groundSin2I 		+= 1.27f * t;
-			groundSin2 			+= (0.85f + 0.33f * UnityEngine.Mathf.Sin (groundSin2I) ) * t;
+			groundSin2 			+= (0.85f + 0.33f * Mathf.Sin (groundSin2I) ) * t;
 			groundSin3 			+= 0.24f * t;
 		}
 		else if(state == 1)
 		{
 			groundSin1I 		+= 1.0f * t;
-			groundSin1 			+= ( 0.44f + 0.28f * UnityEngine.Mathf.Sin (groundSin1I) ) * t;
+			groundSin1 			+= ( 0.44f + 0.28f * Mathf.Sin (groundSin1I) ) * t;
 			groundSin2I 		+= 0.68f * t;
-			groundSin2 			+= ( 0.0790f + 0.12f * UnityEngine.Mathf.Sin (groundSin2I) ) * t;
+			groundSin2 			+= ( 0.0790f + 0.12f * Mathf.Sin (groundSin2I) ) * t;
 			groundSin3 			+= 0.07f * t;
 			
 			stateCounter 		+= t;
@@ -1697,9 +1697,9 @@ public class CrashLander : MonoBehaviour
 		else
 		{
 			groundSin1I 		+= 0.7f * t;
-			groundSin1 			+= (1f + 1.66f * UnityEngine.Mathf.Sin (groundSin1I) ) * t;
+			groundSin1 			+= (1f + 1.66f * Mathf.Sin (groundSin1I) ) * t;
 			groundSin2I 		+= 1.144f * t;
-			groundSin2 			+= (1.41f + 0.33f * UnityEngine.Mathf.Sin (groundSin2I) ) * t;
+			groundSin2 			+= (1.41f + 0.33f * Mathf.Sin (groundSin2I) ) * t;
 			groundSin3 			+= 0.84f * t;
 			
 			stateCounter 		+= 3.0f * t;
@@ -1710,16 +1710,16 @@ public class CrashLander : MonoBehaviour
 	
 	public float CalculateGrassHeight (float xPos)
 	{
-		return (UnityEngine.Mathf.Sin (xPos * 4.0f + UnityEngine.Mathf.Sin(xPos * 0.43f) * 0.4f) * 4.0f +
-			UnityEngine.Mathf.Sin (xPos * 13.33f + UnityEngine.Mathf.Sin(xPos * 6.13f) * 1.0f) * 1.5f +
-			UnityEngine.Mathf.Sin (xPos * 23.33f + UnityEngine.Mathf.Sin(xPos * 14.13f) * 3.0f) * 0.5f
+		return (Mathf.Sin (xPos * 4.0f + Mathf.Sin(xPos * 0.43f) * 0.4f) * 4.0f +
+			Mathf.Sin (xPos * 13.33f + Mathf.Sin(xPos * 6.13f) * 1.0f) * 1.5f +
+			Mathf.Sin (xPos * 23.33f + Mathf.Sin(xPos * 14.13f) * 3.0f) * 0.5f
 			) * 0.5f;
 	}
 	
 	public float CalculateDirtHeight (float xPos)
 	{
-		return (UnityEngine.Mathf.Sin (xPos * 4.0f + UnityEngine.Mathf.Sin(xPos* 2.13f) * 0.4f) * 3.0f +
-			UnityEngine.Mathf.Sin (xPos * 23.33f + UnityEngine.Mathf.Sin(xPos* 19.13f) * 1.0f) * 0.5f
+		return (Mathf.Sin (xPos * 4.0f + Mathf.Sin(xPos* 2.13f) * 0.4f) * 3.0f +
+			Mathf.Sin (xPos * 23.33f + Mathf.Sin(xPos* 19.13f) * 1.0f) * 0.5f
 			)  * 0.5f;
 	}
 	
@@ -1763,48 +1763,48 @@ public class CrashLander : MonoBehaviour
 			grassM1 = 				smooth * 1.2f;
 			grassM2 = 				smooth * 1.2f + 0.2f;
 			
-			return 245.0f + ((UnityEngine.Mathf.Sin (xPos / 1.5f) * 15.0f + 
-					UnityEngine.Mathf.Sin (xPos / 2.33f + UnityEngine.Mathf.Sin(xPos/2.13f) * 2f) * 30f + 
-					UnityEngine.Mathf.Sin (xPos / 9.50f) * 14.0f + 
-					UnityEngine.Mathf.Sin (xPos * 1.5f + UnityEngine.Mathf.Sin(xPos * 2.0f) ) * 3.0f) 
+			return 245.0f + ((Mathf.Sin (xPos / 1.5f) * 15.0f + 
+					Mathf.Sin (xPos / 2.33f + Mathf.Sin(xPos/2.13f) * 2f) * 30f + 
+					Mathf.Sin (xPos / 9.50f) * 14.0f + 
+					Mathf.Sin (xPos * 1.5f + Mathf.Sin(xPos * 2.0f) ) * 3.0f) 
 					) * smooth;
 		
 		case 1:
-			gD 						= 1f - UnityEngine.Mathf.Abs (state - 25f)/25f;
+			gD 						= 1f - Mathf.Abs (state - 25f)/25f;
 			
-			heightPart 				= 245.0f + (UnityEngine.Mathf.Sin (xPos / 2.0f + UnityEngine.Mathf.Sin(xPos / 1.33f) * 0.5f) * 85 * gD + 
-										UnityEngine.Mathf.Sin (xPos * 2.6f + UnityEngine.Mathf.Sin(xPos * 1.5f) * 0.85f) * (4 + 6 * gD) + 
-										   UnityEngine.Mathf.Sin (xPos / 5.5f + UnityEngine.Mathf.Sin(xPos / 2.0f) * 3.5f) * 5.0f
+			heightPart 				= 245.0f + (Mathf.Sin (xPos / 2.0f + Mathf.Sin(xPos / 1.33f) * 0.5f) * 85 * gD + 
+										Mathf.Sin (xPos * 2.6f + Mathf.Sin(xPos * 1.5f) * 0.85f) * (4 + 6 * gD) + 
+										   Mathf.Sin (xPos / 5.5f + Mathf.Sin(xPos / 2.0f) * 3.5f) * 5.0f
 										) * smooth;
-			grassM1 				= UnityEngine.Mathf.Clamp ((heightPart - 245.0f) / 22.0f * gD, 0.14f, 1.0f)* smooth;
-			grassM2 				= UnityEngine.Mathf.Clamp ((-heightPart + 365.0f) / 65.0f * gD, 0.00f, 1.0f)* smooth;
+			grassM1 				= Mathf.Clamp ((heightPart - 245.0f) / 22.0f * gD, 0.14f, 1.0f)* smooth;
+			grassM2 				= Mathf.Clamp ((-heightPart + 365.0f) / 65.0f * gD, 0.00f, 1.0f)* smooth;
 			return heightPart;
 		
 		case 2:
-			float pd = 1f - UnityEngine.Mathf.Abs (state - 25f)/25f;
+			float pd = 1f - Mathf.Abs (state - 25f)/25f;
 			pd *= pd;
 			
-			heightPart 				= 245.0f + (UnityEngine.Mathf.Sin (xPos / 1.5f) * 15.0f + 
-				UnityEngine.Mathf.Sin (xPos / 2.33f + UnityEngine.Mathf.Sin(xPos/2.13f) * 2f) * 30f + 
-				UnityEngine.Mathf.Sin (xPos / 9.50f) * 14.0f + 
-				UnityEngine.Mathf.Sin (xPos * 1.5f + UnityEngine.Mathf.Sin(xPos * 2.0f) ) * 3.0f) * smooth;
-			grassM1 				= UnityEngine.Mathf.Clamp ((-130.0f + heightPart) / 120.0f, 0.0f, 2.0f) * smooth  * 1.3f;
-			grassM2 				= grassM1 + (0.9f + UnityEngine.Mathf.Sin (xPos * 8) * 0.3f ) * smooth ;
+			heightPart 				= 245.0f + (Mathf.Sin (xPos / 1.5f) * 15.0f + 
+				Mathf.Sin (xPos / 2.33f + Mathf.Sin(xPos/2.13f) * 2f) * 30f + 
+				Mathf.Sin (xPos / 9.50f) * 14.0f + 
+				Mathf.Sin (xPos * 1.5f + Mathf.Sin(xPos * 2.0f) ) * 3.0f) * smooth;
+			grassM1 				= Mathf.Clamp ((-130.0f + heightPart) / 120.0f, 0.0f, 2.0f) * smooth  * 1.3f;
+			grassM2 				= grassM1 + (0.9f + Mathf.Sin (xPos * 8) * 0.3f ) * smooth ;
 			
 			return heightPart;
 			
 		case 3:
-			float md = 1f - UnityEngine.Mathf.Abs (state - 25f)/25f;
+			float md = 1f - Mathf.Abs (state - 25f)/25f;
 			
 			heightPart 				= 245.0f - 350.0f * md * smooth +  
-							(UnityEngine.Mathf.Sin (xPos / 1.5f) * 15.0f * md +
-							UnityEngine.Mathf.Abs (UnityEngine.Mathf.Sin (xPos / 6.33f + UnityEngine.Mathf.Sin(xPos/4.13f) * 1f  + UnityEngine.Mathf.Sin(xPos/13.13f) * 5f) ) * 
-							(335f * UnityEngine.Mathf.Clamp (md * 2.0f - 0.5f, 0.0f, 1.0f)) +
-							UnityEngine.Mathf.Sin (xPos / 9.50f) * 14.0f + 
-							UnityEngine.Mathf.Sin (xPos * 1.5f + UnityEngine.Mathf.Sin(xPos * 2.0f) ) * 12.0f
+							(Mathf.Sin (xPos / 1.5f) * 15.0f * md +
+							Mathf.Abs (Mathf.Sin (xPos / 6.33f + Mathf.Sin(xPos/4.13f) * 1f  + Mathf.Sin(xPos/13.13f) * 5f) ) * 
+							(335f * Mathf.Clamp (md * 2.0f - 0.5f, 0.0f, 1.0f)) +
+							Mathf.Sin (xPos / 9.50f) * 14.0f + 
+							Mathf.Sin (xPos * 1.5f + Mathf.Sin(xPos * 2.0f) ) * 12.0f
 							* md) * smooth;
-			grassM1 				= UnityEngine.Mathf.Clamp ((-220.0f + heightPart) / 20.0f, 0.0f, 2.0f) * smooth * 1.2f;
-			grassM2 				= UnityEngine.Mathf.Clamp ((220.0f - heightPart) / 10.0f, 0.0f, 2.0f) * smooth * 1.7f;
+			grassM1 				= Mathf.Clamp ((-220.0f + heightPart) / 20.0f, 0.0f, 2.0f) * smooth * 1.2f;
+			grassM2 				= Mathf.Clamp ((220.0f - heightPart) / 10.0f, 0.0f, 2.0f) * smooth * 1.7f;
 			if(heightPart < 40.0f)
 			{
 				heightPart 			= 40.0f;
@@ -1813,21 +1813,21 @@ public class CrashLander : MonoBehaviour
 			
 		case 4:
 		
-			gD = 1f - UnityEngine.Mathf.Abs (state - 25f)/25f;
+			gD = 1f - Mathf.Abs (state - 25f)/25f;
 			
 			heightPart 				= 245.0f + ( 20.0f * (1-gD) + 150 * gD  * gD + 
-											UnityEngine.Mathf.Sin (xPos / 3.0f + UnityEngine.Mathf.Sin(xPos / 4.33f) * 1.5f) * (20f + 45 * gD) + 
-			                         		UnityEngine.Mathf.Sin (xPos * 2.6f + UnityEngine.Mathf.Sin(xPos * 1.5f) * 0.85f) * (4.0f + 6 * gD) + 
-											UnityEngine.Mathf.Sin (xPos / 5.5f + UnityEngine.Mathf.Sin(xPos / 2.0f) * 2.5f) * (8f + 30 * gD)
+											Mathf.Sin (xPos / 3.0f + Mathf.Sin(xPos / 4.33f) * 1.5f) * (20f + 45 * gD) + 
+			                         		Mathf.Sin (xPos * 2.6f + Mathf.Sin(xPos * 1.5f) * 0.85f) * (4.0f + 6 * gD) + 
+											Mathf.Sin (xPos / 5.5f + Mathf.Sin(xPos / 2.0f) * 2.5f) * (8f + 30 * gD)
 											) * smooth;
-			grassM1 				= UnityEngine.Mathf.Clamp ((heightPart - 300.0f) / 15.0f * gD, 0.0f, 2.0f)* smooth;
-			grassM2 				= UnityEngine.Mathf.Clamp ((320.0f - heightPart) / 10.0f * gD, 0.0f, 2.0f)* smooth;
+			grassM1 				= Mathf.Clamp ((heightPart - 300.0f) / 15.0f * gD, 0.0f, 2.0f)* smooth;
+			grassM2 				= Mathf.Clamp ((320.0f - heightPart) / 10.0f * gD, 0.0f, 2.0f)* smooth;
 			return heightPart;
 		default:
-			return 245.0f + (UnityEngine.Mathf.Sin (xPos / 1.5f) * 15.0f + 
-				UnityEngine.Mathf.Sin (xPos / 2.33f + UnityEngine.Mathf.Sin(xPos/2.13f) * 2f) * 30f + 
-				UnityEngine.Mathf.Sin (xPos / 9.50f) * 14.0f + 
-				UnityEngine.Mathf.Sin (xPos * 1.5f + UnityEngine.Mathf.Sin(xPos * 2.0f) ) * 3.0f) * smooth;
+			return 245.0f + (Mathf.Sin (xPos / 1.5f) * 15.0f + 
+				Mathf.Sin (xPos / 2.33f + Mathf.Sin(xPos/2.13f) * 2f) * 30f + 
+				Mathf.Sin (xPos / 9.50f) * 14.0f + 
+				Mathf.Sin (xPos * 1.5f + Mathf.Sin(xPos * 2.0f) ) * 3.0f) * smooth;
 		}
 	}
 	
@@ -1836,10 +1836,10 @@ public class CrashLander : MonoBehaviour
 		float accum 		= 0;
 		for (int i = 0; i < segments; i++) 
 		{
-			float rI 		= -0.6f + UnityEngine.Random.value * 1.2f;
-			DrawFissureSegment (-1f, rI, 15 + UnityEngine.Random.Range (0, 10 - segments), ref row, ref collumn, ref width, color);
+			float rI 		= -0.6f + Random.value * 1.2f;
+			DrawFissureSegment (-1f, rI, 15 + Random.Range (0, 10 - segments), ref row, ref collumn, ref width, color);
 			
-			accum 			+= crackI * UnityEngine.Random.value;
+			accum 			+= crackI * Random.value;
 			if(accum > 1.0f)
 			{
 				crackI 	*= 0.8f;
@@ -1881,7 +1881,7 @@ public class CrashLander : MonoBehaviour
 		
 		if(  dif > 0)
 		{
-			float difCor 		= UnityEngine.Mathf.Floor ((x - lastGroundX) / 12.0f * 256.0f) * 12.0f / 512.0f;
+			float difCor 		= Mathf.Floor ((x - lastGroundX) / 12.0f * 256.0f) * 12.0f / 512.0f;
 			groundTransform.position = new Vector3(lastGroundX + 0 + difCor, 0, -1.0f);
 			lastGroundX 		+= difCor;
 			
@@ -1904,7 +1904,7 @@ public class CrashLander : MonoBehaviour
 		}
 		else if( dif < 0)
 		{
-			float difCor 		= UnityEngine.Mathf.Ceil ((x - lastGroundX) / 12.0f * 256.0f) * 12.0f / 512.0f;
+			float difCor 		= Mathf.Ceil ((x - lastGroundX) / 12.0f * 256.0f) * 12.0f / 512.0f;
 			groundTransform.position = new Vector3(lastGroundX + 0 + difCor, 0, -1.0f);
 			lastGroundX 		+= difCor;
 			
@@ -1956,7 +1956,7 @@ public class CrashLander : MonoBehaviour
 					{
 						int difX 	= c - i;
 						int difY 	= row - j;
-						float d 	= UnityEngine.Mathf.Sqrt (difX * difX + difY * difY);
+						float d 	= Mathf.Sqrt (difX * difX + difY * difY);
 						if (d < range / 2f  + 3) 
 						{
 							if (d < range / 2.0f) 
@@ -2021,7 +2021,7 @@ public class CrashLander : MonoBehaviour
 					{
 						int difX 	= c - i;
 						int difY 	= row - j;
-						float d 	= UnityEngine.Mathf.Sqrt (difX * difX + difY * difY);
+						float d 	= Mathf.Sqrt (difX * difX + difY * difY);
 						if (d < range / 2f  + 3) 
 						{
 							if (d < range / 2.0f) 
@@ -2552,7 +2552,7 @@ public class CrashLander : MonoBehaviour
 		for(int i = 0; i < particles; i++)
 		{
 			var pointInside 	= Math.GetRandomPointInsideSphere ();
-			float rng 			= UnityEngine.Random.value;
+			float rng 			= Random.value;
 			emitter.Emit (
 				pos + new Vector3 (pointInside.x * range * 0.45f, pointInside.y * range * 0.45f, 0.0f),
 				new Vector3(pointInside.x * force, pointInside.y * force + upwardForce, 0.0f), 

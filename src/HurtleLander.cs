@@ -396,7 +396,7 @@ public partial class HurtleLander : MonoBehaviour {
 						int addScore = collideables[i].score;
 						
 						string collideableName = collideables[i].name.ToLower();
-						if (speechIndex < 7 || UnityEngine.Random.value > 0.6f) {
+						if (speechIndex < 7 || Random.value > 0.6f) {
 							if (collideables[i].isSeagull) {
 								hasHitSeagulls = true;
 								recentHitObject = true;
