@@ -72,7 +72,7 @@ public class Collideable : MonoBehaviour {
 				deactivate[i].active = false;
 			}
 			for (int i = 0; i < debri.Length; i++) {
-				((Component)debri[i]).gameObject.SetActiveRecursively(true);
+				debri[i].gameObject.SetActiveRecursively(true);
 				// explodeUpwards chooses which launch call every debri piece receives.
 				if (explodeUpwards) {
 					debri[i].ExplodeUpwards();

@@ -829,9 +829,9 @@ public class CrashLander : MonoBehaviour
 					
 					destructionTotal += 1;
 					
-					TotalScore.statPercentageDestroyed = (float) destructionTotal / (float)destructionGoal;
+					TotalScore.statPercentageDestroyed = (float) destructionTotal / destructionGoal;
 					
-					infoText.SetText ("DESTROYED " + Mathf.Round ((float) destructionTotal / (float) destructionGoal * 100.0f) + "%");
+					infoText.SetText ("DESTROYED " + Mathf.Round ((float) destructionTotal / destructionGoal * 100.0f) + "%");
 					
 					switch (Random.Range(0, 4))
 					{
@@ -1426,8 +1426,8 @@ public class CrashLander : MonoBehaviour
 	
 	private void DrawGround (int i, int j, float groundHeight, Color grassColor1, Color grassColor2, Color dirtColor1, Color dirtColor2)
 	{
-		float gh 			= CalculateGrassHeight (x - 6 + (float)i/(float)groundTextureProcedural.width * 12);
-		float dh 			= CalculateDirtHeight  (x - 6 + (float)i/(float)groundTextureProcedural.width * 12);
+		float gh 			= CalculateGrassHeight (x - 6 + (float)i/groundTextureProcedural.width * 12);
+		float dh 			= CalculateDirtHeight  (x - 6 + (float)i/groundTextureProcedural.width * 12);
 		float gM 			= Mathf.Max (grassM1, grassM2);
 		
 		if(j < groundHeight - (8 * gM + gh * (1.0f + gM * 0.5f) ) )
@@ -1468,7 +1468,7 @@ public class CrashLander : MonoBehaviour
 		for(int i = 0; i < groundTextureProcedural.width; i++)
 		{
 			ItterateGroundHeight ();
-			float gh 			= CalculateGroundHeight (-6f + (float)i/(float)groundTextureProcedural.width * 12);
+			float gh 			= CalculateGroundHeight (-6f + (float)i/groundTextureProcedural.width * 12);
 			DrawGround (i, gh);
 		}
 		groundTextureProcedural.Apply ();
@@ -1581,7 +1581,7 @@ public class CrashLander : MonoBehaviour
 		{
 			if(groundTextureProcedural.GetPixel (255 + inc, j).a < 0.95f)
 			{
-				return -6f + ((float) j) / 512.0f * 12.0f + 0.00f;
+				return -6f + j / 512.0f * 12.0f + 0.00f;
 			}
 		}
 		return 6.0f;
@@ -1668,7 +1668,7 @@ public class CrashLander : MonoBehaviour
 		{
 			if(groundTextureProcedural.GetPixel (255 + abInt, j).a < 0.95f)
 			{
-				return -6f + ((float) j) / 512.0f * 12.0f + 0.00f + 0.1f;
+				return -6f + j / 512.0f * 12.0f + 0.00f + 0.1f;
 			}
 		}
 		return 6.0f;
@@ -1894,7 +1894,7 @@ public class CrashLander : MonoBehaviour
 			{
 				ItterateGroundHeight ();
 				float gh 		= CalculateGroundHeight (lastGroundX 
-					- 6f + (float)i/(float)groundTextureProcedural.width * 12);
+					- 6f + (float)i/groundTextureProcedural.width * 12);
 				DrawGround (i, gh);
 			}
 
@@ -1917,7 +1917,7 @@ public class CrashLander : MonoBehaviour
 			{
 				ItterateGroundHeight ();
 				float gh 		= CalculateGroundHeight (lastGroundX 
-				       	- 6f + (float)i/(float)groundTextureProcedural.width * 12);
+				       	- 6f + (float)i/groundTextureProcedural.width * 12);
 				DrawGround (i, gh);
 			}
 

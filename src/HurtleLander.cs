@@ -182,7 +182,7 @@ public partial class HurtleLander : MonoBehaviour {
 			Time.timeScale = 1f;
 			TotalScore.statCrewEnteringCrash = 0;
 		} else {
-			steeringSinM = (1f - crewMembersLeft * 1f / (float)TotalScore.maxCrewMembers) * 1f;
+			steeringSinM = (1f - crewMembersLeft * 1f / TotalScore.maxCrewMembers) * 1f;
 			Debug.Log(steeringSinM);
 			
 			altitudeText.SetText("CREW LEFT: "+HurtleLander.crewMembersLeft);
@@ -338,7 +338,7 @@ public partial class HurtleLander : MonoBehaviour {
 			collideableCounter -= t;
 			if (collideableCounter <= 0) {
 				collideablesFatigue++;
-				collideableCounter = (2.2f - (float)TotalScore.seagullPheremones * 0.18f) + Random.value * (2f-(float)TotalScore.seagullPheremones * 0.1f) + Random.value * Mathf.Clamp((collideablesFatigue-3f + collideablesFatigue*0.2f) / (1.5f + (float)TotalScore.seagullPheremones * 0.06f), 0, 24f);
+				collideableCounter = (2.2f - TotalScore.seagullPheremones * 0.18f) + Random.value * (2f-TotalScore.seagullPheremones * 0.1f) + Random.value * Mathf.Clamp((collideablesFatigue-3f + collideablesFatigue*0.2f) / (1.5f + TotalScore.seagullPheremones * 0.06f), 0, 24f);
 				SpawnCollideable();
 			}
 			
@@ -347,7 +347,7 @@ public partial class HurtleLander : MonoBehaviour {
 				missileCounter -= t;
 				if (missileCounter <= 0) {
 					collideablesFatigue++;
-					missileCounter = (4.5f - (float)TotalScore.seagullPheremones*0.33f) + Random.value*2f;
+					missileCounter = (4.5f - TotalScore.seagullPheremones*0.33f) + Random.value*2f;
 					SpawnMissile();
 				}
 			}
@@ -362,7 +362,7 @@ public partial class HurtleLander : MonoBehaviour {
 			
 			if (alt < 0 || transform.position.y - speed*t < -1000) {
 				for (int i = 0; i < 30; i++) {
-					Transform newPlatform = Instantiate(cloudBasePrefab[Random.Range(0, cloudBasePrefab.Length)], new Vector3(transform.position.x -40 +((float)i)*(80/30f)+Random.value*2f, transform.position.y-74f+Random.value*54f, -3), Quaternion.identity) as Transform;
+					Transform newPlatform = Instantiate(cloudBasePrefab[Random.Range(0, cloudBasePrefab.Length)], new Vector3(transform.position.x -40 +i*(80/30f)+Random.value*2f, transform.position.y-74f+Random.value*54f, -3), Quaternion.identity) as Transform;
 				}
 				cloudSystem1.minEmission = 45;
 				cloudSystem1.maxEmission = 50;
@@ -433,7 +433,7 @@ public partial class HurtleLander : MonoBehaviour {
 									IncreaseSeagullChain();
 									addScore = addScore * seagullChain;
 									Debug.Log("Hit Seagull "+seagullChain+"  "+addScore);
-									sound.explosions.pitch = 0.8f + (float)seagullChain * 0.1f;
+									sound.explosions.pitch = 0.8f + seagullChain * 0.1f;
 									sound.PlaySoundExplosion(bonusSounds[0], 0.3f);
 								}
 								TotalScore.totalSeagullsKilled++;

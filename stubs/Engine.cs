@@ -158,7 +158,7 @@ namespace UnityEngine
 			return !mb.destroyed && (object)go != null && !go.destroyed && !go.prefab && go.active && mb.enabled;
 		}
 
-		static bool Alive(GameObject go) { return (object)(object)go != null && !go.destroyed && !go.prefab && go.active; }
+		static bool Alive(GameObject go) { return (object)go != null && !go.destroyed && !go.prefab && go.active; }
 
 		// Exit to the object the pointer left, then Down (after a Click) and Over to the one under it.
 		static void MouseMessages()
