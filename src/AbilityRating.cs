@@ -84,8 +84,7 @@ public class AbilityRating : MonoBehaviour {
 		else
 		{
 			costAmountText.transform.localScale = Vector3.one;
-			var s = string.Empty;
-			costAmountText.SetText(s + cost);
+			costAmountText.SetText(string.Empty + cost);
 		}
 	}
 

@@ -687,7 +687,6 @@ public class CrashLander : MonoBehaviour
 					
 					TotalScore.AddScore (collideables[i].score);
 					collideables[i].Kill ();
-					Vector3 pos 	= new Vector3 (x, y, 0.0f);
 					
 					if(collideables[i].fleshy)
 					{
@@ -1427,7 +1426,6 @@ public class CrashLander : MonoBehaviour
 	private void DrawGround (int i, int j, float groundHeight, Color grassColor1, Color grassColor2, Color dirtColor1, Color dirtColor2)
 	{
 		float gh 			= CalculateGrassHeight (x - 6 + (float)i/groundTextureProcedural.width * 12);
-		float dh 			= CalculateDirtHeight  (x - 6 + (float)i/groundTextureProcedural.width * 12);
 		float gM 			= Mathf.Max (grassM1, grassM2);
 		
 		if(j < groundHeight - (8 * gM + gh * (1.0f + gM * 0.5f) ) )
@@ -1488,8 +1486,7 @@ public class CrashLander : MonoBehaviour
 		
 		groundVector 		= (v1 - v2) * 0.7f + (v12 - v22)*0.3f;
 		
-		float angle 		= GetAngle (groundVector.x, groundVector.y);
-		return angle;
+		return GetAngle (groundVector.x, groundVector.y);
 	}
 	
 	private float GetAbsGroundAngle (ref Vector2 groundVector)
@@ -1506,8 +1503,7 @@ public class CrashLander : MonoBehaviour
 		
 		groundVector 		= (v1 - v2) * 0.7f + (v12 - v22)*0.3f;
 		
-		float angle 		= GetAngle (groundVector.x, groundVector.y);
-		return angle;
+		return GetAngle (groundVector.x, groundVector.y);
 	}
 	
 	private float GetGroundAngleAt (int inc, ref Vector2 groundVector)
@@ -1524,8 +1520,7 @@ public class CrashLander : MonoBehaviour
 		
 		groundVector 		= (v1 - v2) * 0.7f + (v12 - v22)*0.3f;
 		
-		float angle 		= GetAngle (groundVector.x, groundVector.y);
-		return angle;
+		return GetAngle (groundVector.x, groundVector.y);
 	}
 	
 	private float GetSmoothGroundAngleAt (int inc, ref Vector2 groundVector)
@@ -1542,8 +1537,7 @@ public class CrashLander : MonoBehaviour
 		
 		groundVector 		= (v1 - v2) * 0.7f + (v12 - v22) * 0.3f;
 		
-		float angle 		= GetAngle (groundVector.x, groundVector.y);
-		return angle;
+		return GetAngle (groundVector.x, groundVector.y);
 	}
 	
 	private bool GetPeakAt (int inc)
@@ -1844,9 +1838,7 @@ public class CrashLander : MonoBehaviour
 			{
 				crackI 	*= 0.8f;
 				accum 		-= 1.0f;
-				int rs 	= row;
-				int cs 	= collumn;
-				DrawFissure (rs, cs, segments - i - 1, crackI, width * 0.3f, color);
+				DrawFissure (row, collumn, segments - i - 1, crackI, width * 0.3f, color);
 			}
 		}
 	}
@@ -1941,8 +1933,7 @@ public class CrashLander : MonoBehaviour
 		int row 			= GetGroundRowAt (abInt);
 		int c 				= 255 + abInt;	
 		
-		float d0 			= GetGroundHeightAt ((int)((pos.x - x) * 512/12));
-		pos.y 				= d0 - 0.1f;
+		pos.y 				= GetGroundHeightAt ((int)((pos.x - x) * 512/12)) - 0.1f;
 		
 		EmitDirt (0, pos, range / 512 * 12.0f);
 		
@@ -2163,8 +2154,6 @@ public class CrashLander : MonoBehaviour
 			seasObject.gameObject.active = false;
 		}
 
-		int columeN 				= (int) ((x - groundTransform.position.x) / 12 * 512);
-		
 		float rabX 					= x - groundTransform.position.x;
 		
 		//Culminate Clouds: 
@@ -2484,14 +2473,12 @@ public class CrashLander : MonoBehaviour
 	
 	protected void SpawnDesertBush (int inc, int xDirection, float landerXOffset, float chance)
 	{
-		var hog 				= bushesDesertObjects[Random.Range(0, bushesDesertObjects.Length)];
-		SpawnObject (hog, inc, 0.6f, xDirection, landerXOffset, chance);
+		SpawnObject (bushesDesertObjects[Random.Range(0, bushesDesertObjects.Length)], inc, 0.6f, xDirection, landerXOffset, chance);
 	}
 	
 	protected void SpawnBush (int inc, int xDirection, float landerXOffset, float chance)
 	{
-		var hog 				= bushesObjects[Random.Range(0, bushesObjects.Length)];
-		SpawnObject (hog, inc, 0.6f, xDirection, landerXOffset, chance);
+		SpawnObject (bushesObjects[Random.Range(0, bushesObjects.Length)], inc, 0.6f, xDirection, landerXOffset, chance);
 	}
 	
 	protected void SpawnObject (Collideable objectPrefab, int inc, float maxAngle, int xDirection, float landerXOffset, float chance)
@@ -2518,20 +2505,17 @@ public class CrashLander : MonoBehaviour
 	
 	protected void SpawnVolcanoeTop (int inc, int xDirection, float landerXOffset, float chance)
 	{
-		var hog 				= volcanoeTop;
-		SpawnObject (hog, inc, 0.75f, xDirection, landerXOffset, chance);
+		SpawnObject (volcanoeTop, inc, 0.75f, xDirection, landerXOffset, chance);
 	}
 	
 	protected void SpawnVolcanoeFire (int inc, int xDirection, float landerXOffset, float chance)
 	{
-		var hog 				= volcanoeFireObjects[Random.Range(0, volcanoeFireObjects.Length)];
-		SpawnObject (hog, inc, 0.75f, xDirection, landerXOffset, chance);
+		SpawnObject (volcanoeFireObjects[Random.Range(0, volcanoeFireObjects.Length)], inc, 0.75f, xDirection, landerXOffset, chance);
 	}
 	
 	protected void SpawnSeaweed (int inc, int xDirection, float landerXOffset, float chance)
 	{
-		var hog 				= seaWeedObjects[Random.Range(0, seaWeedObjects.Length)];
-		SpawnObject (hog, inc, 0.75f, xDirection, landerXOffset, chance);
+		SpawnObject (seaWeedObjects[Random.Range(0, seaWeedObjects.Length)], inc, 0.75f, xDirection, landerXOffset, chance);
 	}
 	
 	protected void EmitDirt (int state, Vector3 pos, float range)

@@ -395,7 +395,6 @@ public partial class HurtleLander : MonoBehaviour {
 						// Chain Bonus
 						int addScore = collideables[i].score;
 						
-						string collideableName = collideables[i].name.ToLower();
 						if (speechIndex < 7 || Random.value > 0.6f) {
 							if (collideables[i].isSeagull) {
 								hasHitSeagulls = true;
@@ -477,8 +476,6 @@ public partial class HurtleLander : MonoBehaviour {
 						Vector2 dirPointYP = Vector2.zero;
 						
 						
-						float lX = transform.position.x;
-						float lY = transform.position.y;
 						if (relX > 0) {
 							FindIntersect(new Vector2(0,0), new Vector2(0+relX * 100000, 0 + relY * 100000),
 								new Vector2((Screen.width/2 - 20), -10000),
@@ -525,7 +522,6 @@ public partial class HurtleLander : MonoBehaviour {
 						arrows[i].gameObject.active = false;
 						
 						if (TotalScore.seagullPheremones > 0) {
-							string thecc = collideables[i].name.ToLower();
 							if (!collideables[i].firey) {
 								if (mag > 5f) {
 									collideables[i].transform.position = Vector3.Lerp(collideables[i].transform.position, transform.position + transform.TransformDirection(Vector3.up) * 6f,t * TotalScore.seagullPheremones * 2f);
@@ -538,7 +534,6 @@ public partial class HurtleLander : MonoBehaviour {
 						if (mag < 3.5f + collideables[i].size) { // Close
 							wasCloseToObject = true;
 							
-							string thecc = collideables[i].name.ToLower();
 							if (collideables[i].firey) {
 								wasCloseToMissile = true;
 							}

@@ -40,8 +40,6 @@ public class ShopBackGround : MonoBehaviour
 
         if (splits > 1)
         {
-            float topMargin = 16.0f;
-            float bandSize = size - topMargin;
             // Splits the inner height evenly. Size 45 with 2 splits gives 20.5 per row.
             float insideSize = (size - 4.0f) / splits;
             for (int i = 0; i < splits; ++i)
