@@ -254,8 +254,8 @@ public class CrashLander : MonoBehaviour
 		clouds 					= new List<Transform>();
 		for (int i = 0; i < 25; i++) 
 		{
-			Transform a = Instantiate (cloudBasePrefab [Random.Range (0, cloudBasePrefab.Length)], new Vector3(x - 20.0f + i * 40.0f / 25.0f + Random.value * 2.0f, startHeight - 6.0f + Random.value * 6.0f, -3.0f), Quaternion.identity) as Transform;
-			clouds.Add (a);
+			Transform cloud = Instantiate (cloudBasePrefab [Random.Range (0, cloudBasePrefab.Length)], new Vector3(x - 20.0f + i * 40.0f / 25.0f + Random.value * 2.0f, startHeight - 6.0f + Random.value * 6.0f, -3.0f), Quaternion.identity) as Transform;
+			clouds.Add (cloud);
 		}
 		
 		
@@ -508,9 +508,9 @@ public class CrashLander : MonoBehaviour
 					ExplodeGroundAt (transform.position, 15.0f + Mathf.Clamp (speed * 2.0f, 0.0f, 50.0f));
 					sound.PlaySoundExplosion (hitSounds, 0.2f);
 					
-					BonusText a 		= Instantiate (bonusText) as BonusText;
-					a.transform.position= transform.position + Vector3.up * 0.51f;
-					a.SetText (string.Format ("{0}", 100));
+					BonusText newBonText 		= Instantiate (bonusText) as BonusText;
+					newBonText.transform.position= transform.position + Vector3.up * 0.51f;
+					newBonText.SetText (string.Format ("{0}", 100));
 					
 					sparkleEmitter.transform.position = transform.position + Vector3.up * 0.51f;
 					var prev 			= sparkleEmitter.rndVelocity;
@@ -651,19 +651,19 @@ public class CrashLander : MonoBehaviour
 			}
 		}
 		
-		Vector3 		ySpeed 	= new Vector3( xI, yI, 9.0f );
-		float 			yS 		= ySpeed.magnitude;
+		Vector3 		chargeVelocity 	= new Vector3( xI, yI, 9.0f );
+		float 			chargeSpeed 		= chargeVelocity.magnitude;
 		if (touchingGround) 
 		{
 			if (Mathf.Abs (xI) > 0.2f) 
 			{
-				sound.StartCharge (grindSound, 0.06f + Mathf.Clamp ((yS - 5.0f) * 1 / 240.0f, 0.0f, 0.1f));
+				sound.StartCharge (grindSound, 0.06f + Mathf.Clamp ((chargeSpeed - 5.0f) * 1 / 240.0f, 0.0f, 0.1f));
 				sound.charge.pitch 	= 1 + groundAngle * 0.8f;
 			}
 		} 
 		else
 		{
-			sound.StartCharge (swooshSound, Mathf.Clamp ((yS - 10.0f) * 1 / 140.0f, 0.0f, 0.1f));
+			sound.StartCharge (swooshSound, Mathf.Clamp ((chargeSpeed - 10.0f) * 1 / 140.0f, 0.0f, 0.1f));
 			sound.charge.pitch 	= 1 + currentAngle * 0.8f;
 		}
 		
@@ -677,13 +677,13 @@ public class CrashLander : MonoBehaviour
 				
 				if( Mathf.Abs(xDist) < collideables[i].xSize && Mathf.Abs (yDist) < collideables[i].ySize )
 				{
-					BonusText a 	= Instantiate (bonusText) as BonusText;
-					a.transform.position = collideables[i].transform.position + Vector3.up * 0.15f;
-					a.SetText (collideables[i].bonusText);
+					BonusText newBonText 	= Instantiate (bonusText) as BonusText;
+					newBonText.transform.position = collideables[i].transform.position + Vector3.up * 0.15f;
+					newBonText.SetText (collideables[i].bonusText);
 					
-					a 				= Instantiate (bonusText) as BonusText;
-					a.transform.position = collideables[i].transform.position + Vector3.up * 0.01f;
-					a.SetText (string.Format ("{0}", collideables[i].score));
+					newBonText 				= Instantiate (bonusText) as BonusText;
+					newBonText.transform.position = collideables[i].transform.position + Vector3.up * 0.01f;
+					newBonText.SetText (string.Format ("{0}", collideables[i].score));
 					
 					TotalScore.AddScore (collideables[i].score);
 					collideables[i].Kill ();
@@ -909,15 +909,15 @@ public class CrashLander : MonoBehaviour
 					
 					sound.PlaySoundExplosion (deathSounds, 0.45f);
 					
-					BonusText a 		= Instantiate (bonusText) as BonusText;
-					a.transform.position = transform.position + Vector3.up * 0.6f - Vector3.forward * 5.4f;
-					a.transform.localScale = Vector3.one * 0.2f;
-					a.SetText ("CREW LEFT");
+					BonusText newBonText 		= Instantiate (bonusText) as BonusText;
+					newBonText.transform.position = transform.position + Vector3.up * 0.6f - Vector3.forward * 5.4f;
+					newBonText.transform.localScale = Vector3.one * 0.2f;
+					newBonText.SetText ("CREW LEFT");
 
-					a 					= Instantiate (bonusText) as BonusText;
-					a.transform.position = transform.position + Vector3.up * 0.4f - Vector3.forward * 5.4f;
-					a.transform.localScale = Vector3.one * 0.4f;
-					a.SetText (string.Format ("{0}", lives));
+					newBonText 					= Instantiate (bonusText) as BonusText;
+					newBonText.transform.position = transform.position + Vector3.up * 0.4f - Vector3.forward * 5.4f;
+					newBonText.transform.localScale = Vector3.one * 0.4f;
+					newBonText.SetText (string.Format ("{0}", lives));
 					
 					sprite.SetColor (new Color (1.0f, 1.0f, 1.0f, 1.0f));
 					
@@ -967,9 +967,9 @@ public class CrashLander : MonoBehaviour
 							{
 								for(int i = 0; i < lives; i++)
 								{
-									JumpOut j = Instantiate ( alien1 ) as JumpOut;
-									j.Jump (transform.position - Vector3.forward * 2, -(lives-1) * 0.5f + i, groundHeight);
-									j.gameObject.active = true;
+									JumpOut crewMember = Instantiate ( alien1 ) as JumpOut;
+									crewMember.Jump (transform.position - Vector3.forward * 2, -(lives-1) * 0.5f + i, groundHeight);
+									crewMember.gameObject.active = true;
 									followCamera.enabled = false;
 								}
 								sprite.SetSize (0, 0);
@@ -1337,13 +1337,13 @@ public class CrashLander : MonoBehaviour
 		{
 			if (bonusScore > 0.5f)
 			{
-				BonusText a 			= Instantiate (bonusText) as BonusText;
-				a.transform.position 	= transform.position + Vector3.up * 0.6f - Vector3.forward * 4.4f;
-				a.transform.localScale 	= Vector3.one * (0.6f + 0.003f * Mathf.Clamp (bonusScore, 0.0f, 100.0f) );
-				a.SetText (string.Format ("{0}", Mathf.Round (bonusScore * 10) * 10));
+				BonusText newBonText 			= Instantiate (bonusText) as BonusText;
+				newBonText.transform.position 	= transform.position + Vector3.up * 0.6f - Vector3.forward * 4.4f;
+				newBonText.transform.localScale 	= Vector3.one * (0.6f + 0.003f * Mathf.Clamp (bonusScore, 0.0f, 100.0f) );
+				newBonText.SetText (string.Format ("{0}", Mathf.Round (bonusScore * 10) * 10));
 				TotalScore.AddScore ((int) Mathf.Round (bonusScore * 10) * 10);
 				
-				sparkleEmitter.transform.position = a.transform.position;
+				sparkleEmitter.transform.position = newBonText.transform.position;
 				sparkleEmitter.Emit (
 					(int) (10.0f + bonusScore * 3.0f));
 				
@@ -1733,17 +1733,17 @@ public class CrashLander : MonoBehaviour
 			GetGroundState(xPos);
 		
 		xPos 						+= randomGroundSeed;
-		float state 				= 
+		float posInState 				= 
 			Mathf.Repeat (xPos + 800000.0f, 50.0f);
 		
 		float smooth 				= 1.0f;
-		if(state < 2)
+		if(posInState < 2)
 		{
-			smooth 					= state / 2.0f;
+			smooth 					= posInState / 2.0f;
 		}
-		else if(state > 48)
+		else if(posInState > 48)
 		{
-			smooth 					= (50.0f-state) / 2.0f;
+			smooth 					= (50.0f-posInState) / 2.0f;
 		}
 		
 		xPos 						+= randomGroundSeed * 5.0f;
@@ -1764,7 +1764,7 @@ public class CrashLander : MonoBehaviour
 					) * smooth;
 		
 		case 1:
-			gD 						= 1f - Mathf.Abs (state - 25f)/25f;
+			gD 						= 1f - Mathf.Abs (posInState - 25f)/25f;
 			
 			heightPart 				= 245.0f + (Mathf.Sin (xPos / 2.0f + Mathf.Sin(xPos / 1.33f) * 0.5f) * 85 * gD + 
 										Mathf.Sin (xPos * 2.6f + Mathf.Sin(xPos * 1.5f) * 0.85f) * (4 + 6 * gD) + 
@@ -1775,7 +1775,7 @@ public class CrashLander : MonoBehaviour
 			return heightPart;
 		
 		case 2:
-			float pd = 1f - Mathf.Abs (state - 25f)/25f;
+			float pd = 1f - Mathf.Abs (posInState - 25f)/25f;
 			pd *= pd;
 			
 			heightPart 				= 245.0f + (Mathf.Sin (xPos / 1.5f) * 15.0f + 
@@ -1788,7 +1788,7 @@ public class CrashLander : MonoBehaviour
 			return heightPart;
 			
 		case 3:
-			float md = 1f - Mathf.Abs (state - 25f)/25f;
+			float md = 1f - Mathf.Abs (posInState - 25f)/25f;
 			
 			heightPart 				= 245.0f - 350.0f * md * smooth +  
 							(Mathf.Sin (xPos / 1.5f) * 15.0f * md +
@@ -1807,7 +1807,7 @@ public class CrashLander : MonoBehaviour
 			
 		case 4:
 		
-			gD = 1f - Mathf.Abs (state - 25f)/25f;
+			gD = 1f - Mathf.Abs (posInState - 25f)/25f;
 			
 			heightPart 				= 245.0f + ( 20.0f * (1-gD) + 150 * gD  * gD + 
 											Mathf.Sin (xPos / 3.0f + Mathf.Sin(xPos / 4.33f) * 1.5f) * (20f + 45 * gD) + 
@@ -2159,8 +2159,8 @@ public class CrashLander : MonoBehaviour
 		//Culminate Clouds: 
 		for(int i = 0; i < 1; i++)
 		{
-			Transform a 			= Instantiate (cloudBasePrefab [Random.Range (0, cloudBasePrefab.Length)], new Vector3(x + 16 * xDireciton + i + Random.value * 2.0f * xDireciton, startHeight - 6.0f + Random.value * 6.0f, -3.0f), Quaternion.identity) as Transform;
-			clouds.Add (a);
+			Transform cloud 			= Instantiate (cloudBasePrefab [Random.Range (0, cloudBasePrefab.Length)], new Vector3(x + 16 * xDireciton + i + Random.value * 2.0f * xDireciton, startHeight - 6.0f + Random.value * 6.0f, -3.0f), Quaternion.identity) as Transform;
+			clouds.Add (cloud);
 		}
 
 
