@@ -36,8 +36,8 @@ public class AnimatedSprite : MonoBehaviour
         {
             counter -= frameRate;
             frame++;
-            int xx = frame % frames;
-            sprite.SetLowerLeftPixel(xx * spriteSizeX, spriteSizeY);
+            int column = frame % frames;
+            sprite.SetLowerLeftPixel(column * spriteSizeX, spriteSizeY);
         }
     }
 

@@ -16,7 +16,7 @@ public class FoamParticle : MonoBehaviour {
 	public float waterHeight = -0.5f;
 	public float gravity = -5;
 	private float counter;
-	private float time = 2;
+	private float lifetime = 2;
 	private Sprite sprite;
 	
 	private float rAngular;
@@ -26,7 +26,7 @@ public class FoamParticle : MonoBehaviour {
 		x = transform.position.x;
 		y = transform.position.y;
 		z = transform.position.z;
-		time *= 1 + Random.value * 0.5f;
+		lifetime *= 1 + Random.value * 0.5f;
 		gravity *= 1 + Random.value * 0.3f;
 		sprite = GetComponent<Sprite>();
 		
@@ -60,9 +60,9 @@ public class FoamParticle : MonoBehaviour {
 		yI *= 1 - t * 0.5f;
 		counter += t;
 		
-		// The remaining time, from 1 down to 0, is used directly as alpha.
-		if (time - counter < 1) {
-			sprite.SetColor(new Color(sprite.color.r, sprite.color.g, sprite.color.b, time - counter));
+		// The remaining lifetime, from 1 down to 0, is used directly as alpha.
+		if (lifetime - counter < 1) {
+			sprite.SetColor(new Color(sprite.color.r, sprite.color.g, sprite.color.b, lifetime - counter));
 		}
 		
 		if (rotates) {
@@ -70,7 +70,7 @@ public class FoamParticle : MonoBehaviour {
 		}
 			
 		transform.position = new Vector3(x, y, z);
-		if (counter > time) {
+		if (counter > lifetime) {
 			Destroy(this.gameObject);	
 		}
 	}

@@ -91,28 +91,28 @@ public class HighFiveControl : MonoBehaviour {
 			speech2.SetColor(starColor);
 
 			if(victory) {
-				string text1;
+				string line;
 				switch(Random.Range(0,4)) {
 					case(0):
-						text1 = "AWESOME!";
+						line = "AWESOME!";
 						break;
 					case(1):
-						text1 = "BEST HIGH FIVE\nEVER!";
+						line = "BEST HIGH FIVE\nEVER!";
 						break;
 					case(2):
-						text1 = "SO THIS IS\nHAPPINESS!";
+						line = "SO THIS IS\nHAPPINESS!";
 						break;
 					case(3):
-						text1 = "WE FREAKIN WON!";
+						line = "WE FREAKIN WON!";
 						break;
 					default:
-						text1 = "LET'S DO IT!";
+						line = "LET'S DO IT!";
 						break;
 				}
 				if((textState % 2) == 0) {
-					speech1.SetText(text1,1.5f);
+					speech1.SetText(line,1.5f);
 				} else {
-					speech2.SetText(text1,1.5f);
+					speech2.SetText(line,1.5f);
 				}
 			} else if(!failed) {
 				if(textState == 0) {
@@ -120,38 +120,38 @@ public class HighFiveControl : MonoBehaviour {
 				} else if(textState == 1) {
 					speech2.SetText("HIGH FIVE!\nHIGH FIVE!",2);
 				} else { // general banter
-					string text1;
+					string line;
 					switch(Random.Range(0,7)) {
 						case(0):
-							text1 = "YOU FIRST!";
+							line = "YOU FIRST!";
 							break;
 						case(1):
-							text1 = "NOW BRO!";
+							line = "NOW BRO!";
 							break;
 						case(2):
-							text1 = "WTF BRO?!";
+							line = "WTF BRO?!";
 							break;
 						case(3):
-							text1 = "THIS IS FREAKING\nME OUT!";
+							line = "THIS IS FREAKING\nME OUT!";
 							break;
 						case(4):
-							text1 = "LUDUM!!";
+							line = "LUDUM!!";
 							break;
 						case(5):
-							text1 = "HIT MY\nHAND BRO";
+							line = "HIT MY\nHAND BRO";
 							break;
 						case(6):
-							text1 = "NO YOU FIRST!";
+							line = "NO YOU FIRST!";
 							break;
 						default:
-							text1 = "LET'S DO IT!";
+							line = "LET'S DO IT!";
 							break;
 					}
 
 					if((textState % 2) == 0) {
-						speech1.SetText(text1,1.5f);
+						speech1.SetText(line,1.5f);
 					} else {
-						speech2.SetText(text1,1.5f);
+						speech2.SetText(line,1.5f);
 					}
 				}
 			} else { 
@@ -160,38 +160,38 @@ public class HighFiveControl : MonoBehaviour {
 				} else if(textState == 1) {
 					speech2.SetText("HIGH FIVE!\nHIGH FIVE!",2);
 				} else { // general banter
-					string text1;
+					string line;
 					switch(Random.Range(0,8)) {
 						case(0):
-							text1 = "WHERE ARE YOU BRO!";
+							line = "WHERE ARE YOU BRO!";
 							break;
 						case(1):
-							text1 = "HELL YES!";
+							line = "HELL YES!";
 							break;
 						case(2):
-							text1 = "WTF BRO?!";
+							line = "WTF BRO?!";
 							break;
 						case(3):
-							text1 = "I CAN'T SEE\nANYTHING!";
+							line = "I CAN'T SEE\nANYTHING!";
 							break;
 						case(4):
-							text1 = "RADICAL!";
+							line = "RADICAL!";
 							break;
 						case(5):
-							text1 = "NOW THE\nOTHER ONE!!";
+							line = "NOW THE\nOTHER ONE!!";
 							break;
 						case(6):
-							text1 = "AGAIN!";
+							line = "AGAIN!";
 							break;
 						default:
-							text1 = "MOOARR!!";
+							line = "MOOARR!!";
 							break;
 					}
 
 					if((textState % 2) == 0) {
-						speech1.SetText(text1,1.5f);
+						speech1.SetText(line,1.5f);
 					} else {
-						speech2.SetText(text1,1.5f);
+						speech2.SetText(line,1.5f);
 					}
 				}
 			}

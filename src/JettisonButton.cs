@@ -33,9 +33,9 @@ public class JettisonButton : MonoBehaviour
 		counter += Time.deltaTime / Time.timeScale;
 		
 		
-		float f = Mathf.PingPong( counter*120f, 60.0f ) - 30.0f;
+		float angle = Mathf.PingPong( counter*120f, 60.0f ) - 30.0f;
 		
-		transform.eulerAngles = new Vector3( 0, 0, f );
+		transform.eulerAngles = new Vector3( 0, 0, angle );
 		
 		
 		transform.position = new Vector3( lander.transform.position.x, lander.transform.position.y, transform.position.z );

@@ -370,9 +370,9 @@ public class LaunchLander : MonoBehaviour
 
             // theta is the angle between the craft's position from the origin and its velocity,
             // wrapped into -pi..pi.
-            float angle1 = Math.GetAngle(x,y);
-            float angle2 = Math.GetAngle(xI,yI);
-            float theta = angle1 - angle2;
+            float positionAngle = Math.GetAngle(x,y);
+            float headingAngle = Math.GetAngle(xI,yI);
+            float theta = positionAngle - headingAngle;
 
             if (theta > Mathf.PI)
             {
@@ -468,8 +468,8 @@ public class LaunchLander : MonoBehaviour
         Vector3 normalVel = velocity.normalized;
         // With the default launchSpeed this minimum is 6 * 0.7 = 4.2; the heading is kept and the
         // speed is raised to at least that.
-        float minDist = 6f * (launchSpeed * 0.007f);
-        Vector3 newVel = normalVel * Mathf.Max(minDist,(new Vector3(xI,yI)).magnitude);
+        float minSpeed = 6f * (launchSpeed * 0.007f);
+        Vector3 newVel = normalVel * Mathf.Max(minSpeed,(new Vector3(xI,yI)).magnitude);
         xI = newVel.x;
         yI = newVel.y;
         counter += pd;

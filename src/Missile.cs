@@ -80,10 +80,10 @@ public class Missile : MonoBehaviour
 		}
 		
 	
-		float f = Mathf.LerpAngle( transform.eulerAngles.z, angle, t*turnLerpSpeed );
+		float easedAngle = Mathf.LerpAngle( transform.eulerAngles.z, angle, t*turnLerpSpeed );
 		
-		float s = f - transform.eulerAngles.z;
-		turnSpeedI += (s) * t* 25;
+		float turnStep = easedAngle - transform.eulerAngles.z;
+		turnSpeedI += turnStep * t* 25;
 		transform.eulerAngles = new Vector3( 0, 0, transform.eulerAngles.z + turnSpeedI*t );
 		transform.Translate( Vector3.up * t*currentSpeed, Space.Self );
 		

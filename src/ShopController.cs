@@ -304,9 +304,9 @@ public class ShopController : MonoBehaviour {
 		ContinueLecture();
 	}
 	
-	protected void ContinueLecture(LectureType n) {
-		if(n != LectureType.None) {
-			lectureType = n;
+	protected void ContinueLecture(LectureType lecture) {
+		if(lecture != LectureType.None) {
+			lectureType = lecture;
 			lectureStage = 0;
 			nextLecture = LectureType.None;
 			ContinueLecture();

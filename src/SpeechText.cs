@@ -9,7 +9,7 @@ public class SpeechText : MonoBehaviour {
     protected TextMesh text;
     private float counter = 0;
     public Sprite baloon;
-    private Color c;
+    private Color textColor;
     protected bool selfControlled;
     protected float jumpDelay;
 
@@ -17,7 +17,7 @@ public class SpeechText : MonoBehaviour {
     /// Seconds left for the current line; doubled for text opacity, so the text fades over its last
     /// 0.5 s.
     /// </summary>
-    private float alpha = 3f;
+    private float timeLeft = 3f;
     private string quedtext1 = string.Empty;
     private string quedtext2 = string.Empty;
     private string quedtext3 = string.Empty;
@@ -31,7 +31,7 @@ public class SpeechText : MonoBehaviour {
     /// </summary>
     public void SetText(string s, float t) {
         text.text = s;
-        alpha = t;
+        timeLeft = t;
         gameObject.SetActiveRecursively(true);
         selfControlled = false;
         jumpDelay = 0.06f;
@@ -40,7 +40,7 @@ public class SpeechText : MonoBehaviour {
     public void SetText(string s1, string s2, string s3, string s4) {
         text.text = s1;
         // Longer lines stay longer: 10 characters give 0.7 + 0.7 = 1.4 s.
-        alpha = 0.7f + s1.Length * 0.07f;
+        timeLeft = 0.7f + s1.Length * 0.07f;
         quedtext1 = s2;
         quedtext2 = s3;
         quedtext3 = s4;
@@ -52,7 +52,7 @@ public class SpeechText : MonoBehaviour {
 
     public void SetText(float delay, string s1, string s2, string s3, string s4) {
         text.text = s1;
-        alpha = 0.7f + s1.Length * 0.07f + delay;
+        timeLeft = 0.7f + s1.Length * 0.07f + delay;
         quedtext1 = s2;
         quedtext2 = s3;
         quedtext3 = s4;
@@ -62,8 +62,8 @@ public class SpeechText : MonoBehaviour {
         jumpDelay = 0.06f;
     }
 
-    public void SetColor(Color c2) {
-        this.c = c2;
+    public void SetColor(Color color) {
+        textColor = color;
     }
 
     public void FlipBaloon(int f) {
@@ -75,30 +75,30 @@ public class SpeechText : MonoBehaviour {
         // Capping the step at 0.033 s keeps one slow frame from skipping past a fade.
         float deltaTime = Mathf.Clamp(Time.deltaTime, 0, 0.033f);
         counter += deltaTime;
-        alpha -= deltaTime;
+        timeLeft -= deltaTime;
         // Space always skips; Fire1 skips only self-controlled lines once the 0.06 s delay has
         // passed.
         if (jumpDelay <= 0 && selfControlled && Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Space)) {
-            alpha = 0f;
+            timeLeft = 0f;
         }
         jumpDelay -= deltaTime;
         float r = 0.8f + Mathf.Sin(counter * 20f) * 0.8f;
-        float b = 0.8f + Mathf.Sin(counter * 20f + 1.7f) * 0.8f;
-        float g = 0.8f + Mathf.Sin(counter * 20f + 4.23f) * 0.8f;
+        float g = 0.8f + Mathf.Sin(counter * 20f + 1.7f) * 0.8f;
+        float b = 0.8f + Mathf.Sin(counter * 20f + 4.23f) * 0.8f;
 
-        r = c.r;
-        b = c.g;
-        g = c.b;
+        r = textColor.r;
+        g = textColor.g;
+        b = textColor.b;
 
         if (text.text.Length > 0)
         {
-            text.renderer.material.SetColor("_Color", new Color(r, b, g, Mathf.Clamp(alpha * 2, 0, 1)));
-            // Using alpha*4 makes the balloon fade over only the last 0.25 s.
-            baloon.SetColor(new Color(1, 1, 1, Mathf.Clamp(alpha * 4, 0, 1)));
+            text.renderer.material.SetColor("_Color", new Color(r, g, b, Mathf.Clamp(timeLeft * 2, 0, 1)));
+            // Using timeLeft*4 makes the balloon fade over only the last 0.25 s.
+            baloon.SetColor(new Color(1, 1, 1, Mathf.Clamp(timeLeft * 4, 0, 1)));
         }
         // Below 0.25 s left, the next queued line replaces this one, and its new time keeps the
         // hide below from firing.
-        if (alpha * 2f < 0.5f) {
+        if (timeLeft * 2f < 0.5f) {
             if (quedtext1.Length > 0) {
                 SetText(quedtext1, 0.6f + quedtext1.Length * 0.07f);
                 selfControlled = true;
@@ -106,15 +106,15 @@ public class SpeechText : MonoBehaviour {
                 quedtext2 = quedtext3;
                 quedtext3 = string.Empty;
                 if (Scientist.instance != null) {
-                    Scientist.instance.Talk(alpha);
+                    Scientist.instance.Talk(timeLeft);
                 }
             }
-            if (alpha < 0) {
+            if (timeLeft < 0) {
                 gameObject.SetActiveRecursively(false);
             }
         }
     }
     public void Next() {
-        alpha = 0;
+        timeLeft = 0;
     }
 }
