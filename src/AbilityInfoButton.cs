@@ -17,6 +17,6 @@ public class AbilityInfoButton : MonoBehaviour {
 		text.SetColor(new Color(1f,0.9f,0f,1f),Color.white);
 	}
 	void OnMouseExit() {
-		text.SetColor(new Color(1f,0.9f,0f,1f),new Color(1f,1f,1f,1f));
+		text.SetColor(new Color(1f,0.9f,0f,1f),Color.white);
 	}
 }

@@ -61,7 +61,7 @@ public class BonusText : MonoBehaviour {
 				float followFraction = 1f - (followCounter / followTime);
 				followCounter += t;
 				Vector3 followDelta = (followTransform.position - followPosition) * followFraction;
-				transform.position = transform.position = (transform.position + followDelta);
+				transform.position += followDelta;
 				followPosition = followTransform.position;
 			}
 		}

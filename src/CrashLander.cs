@@ -2488,7 +2488,7 @@ public class CrashLander : MonoBehaviour
 		
 		if(Random.value < chance)
 		{
-			Vector2 v 				= Vector3.zero;
+			Vector2 v 				= Vector2.zero;
 			float angle 		= GetGroundAngleAt (inc * xDirection, ref v);
 			
 			if(angle < maxAngle && angle > -maxAngle)

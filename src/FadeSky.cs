@@ -11,10 +11,6 @@ public class FadeSky : MonoBehaviour {
 	protected bool fading;
 	public float alpha = 3;
 
-	public FadeSky()
-	{
-	}
-
 	public void FadeIn()
 	{
 		this.fading = false;

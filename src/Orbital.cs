@@ -25,10 +25,6 @@ public class Orbital : MonoBehaviour {
   protected bool hilighted;
   private int hilightedFrame;
 
-  public Orbital()
-  {
-  }
-
   void Start()
   {
     x = transform.position.x;

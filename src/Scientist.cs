@@ -48,7 +48,7 @@ public class Scientist : MonoBehaviour
             instance.speechText.SetText(speech1, speech2, speech3, speech4);
             // Talk time grows by 0.06 s per character of the first line. "STATE OF\nTHE ART..."
             // has 19 characters, so it gives 0.7 + 1.14 = 1.84 s.
-            instance.Talk((0.7f + speech1.Length * 0.06f));
+            instance.Talk(0.7f + speech1.Length * 0.06f);
         }
     }
 
