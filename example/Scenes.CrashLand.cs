@@ -172,12 +172,12 @@ static partial class Scenes {
 	}
 
 	// A background layer under the camera, its texture scrolled as the camera moves.
-	static Renderer CrashLayer(string name, float m, float z, Transform camera) {
+	static Renderer CrashLayer(string name, float parallax, float z, Transform camera) {
 		GameObject go = Obj(name, 0, 0, z, camera);
 		go.AddComponent<Sprite>();
 		Renderer renderer = go.AddComponent<MeshRenderer>();
 		renderer.material.mainTexture = Blank();
-		go.AddComponent<Scroll>().m = m;
+		go.AddComponent<Scroll>().m = parallax;
 		return renderer;
 	}
 

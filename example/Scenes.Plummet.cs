@@ -47,7 +47,7 @@ static partial class Scenes {
 		lander.speech2 = Add<SpeechBubbleInGame>("Speech2", 4, 3, 5, hud);
 		Text(lander.speech2.gameObject);
 		lander.bloodStains = new FlickerFader[3];
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < lander.bloodStains.Length; i++) {
 			FlickerFader stain = Add<FlickerFader>("BloodStain", -5 + i * 5, -2 + i * 2, 4, hud);
 			stain.gameObject.AddComponent<Sprite>();
 			stain.gameObject.active = false;
@@ -105,7 +105,7 @@ static partial class Scenes {
 		flight.deathEmitter2 = Emitter("DeathEmitter2", parent);
 		flight.deathEmitter3 = Emitter("DeathEmitter3", parent);
 		flight.debri = new Debri[2];
-		for (int i = 0; i < 2; i++) {
+		for (int i = 0; i < flight.debri.Length; i++) {
 			Debri piece = Add<Debri>("MissileDebri", 0, 0, 0, parent);
 			piece.emitter = piece.gameObject.AddComponent<ParticleEmitter>();
 			flight.debri[i] = piece;

@@ -29,7 +29,7 @@ static partial class Scenes {
 		// The counter writes its seven digits on seven meshes of its own.
 		MoneyText money = Add<MoneyText>("MoneyText", 84, 46, -5);
 		money.textMeshes = new TextMesh[7];
-		for (int i = 0; i < 7; i++) {
+		for (int i = 0; i < money.textMeshes.Length; i++) {
 			money.textMeshes[i] = Text(Obj("Digit" + i, i * 4, 0, 0, money.transform), "0");
 		}
 

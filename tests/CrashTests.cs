@@ -13,7 +13,7 @@ public class CrashTests {
 		HurtleLander.crewMembersLeft = crew;
 		CrashLander.launchAngle = 200;
 		CrashLander.launchSpeed = 5;
-		UnityEngine.Random.seed = seed;
+		Random.seed = seed;
 		Host.Start("CrashLand");
 		return CrashLander.instance;
 	}

@@ -13,7 +13,7 @@ public class PlummetTests {
 		HurtleLander.crewMembersLeft = crew;
 		CrashLander.launchSpeed = -1;
 		Time.timeScale = 1;
-		UnityEngine.Random.seed = seed;
+		Random.seed = seed;
 		held = false;
 		Host.Start("Plummet");
 		return Host.Find("Lander").GetComponent<HurtleLander>();

@@ -9,7 +9,7 @@ public class ShipAndHighFiveTests {
 		TotalScore.ClearSave();
 		TotalScore.ResetStats();
 		Time.timeScale = 1;
-		UnityEngine.Random.seed = 1;
+		Random.seed = 1;
 		AliensControl.speechState = 0;
 		AliensControl.conversationState = 0;
 		HighFiveControl.spaceTime = 0;
